@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using Zaldaza.CoCreate.Unity3d;
 using UnityEngine.UI;
 
 public enum eSettingType

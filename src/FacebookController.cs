@@ -100,7 +100,7 @@ public class FacebookController : MonoBehaviour
             {
                 Game.Log("PaintScene.FacebookProcessing facebook login failed");
                 // On login failure the scene changes without setting a failed Facebook state.
-                Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE);
+                Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE, false);
                 yield break;
             }
         } else
@@ -139,7 +139,7 @@ public class FacebookController : MonoBehaviour
             Game.Instance.m_FacebookState = Game.eFacebookState.FACEBOOK_FAILED;
         }
 
-        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE);
+        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE, false);
     }
 
     void FacebookInternalSessionOpened()

@@ -42,7 +42,7 @@ public class GalleryController : MonoBehaviour {
 
         Game.Instance.m_ScreenShotState = Game.eGalleryState.GALLERY_SUCCESSFULL;
         // HideGUI may still run after this and load the info scene again with a failed state.
-        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE);
+        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE, false);
     }
 
     IEnumerator HideGUI()
@@ -60,7 +60,7 @@ public class GalleryController : MonoBehaviour {
         Game.Instance.m_ScreenShotState = Game.eGalleryState.GALLERY_FAILED;
         ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
         Game.Log("GalleryController No Screenshot");
-        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE);
+        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE, false);
     }
 
     public void DoGallery()

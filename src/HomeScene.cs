@@ -141,19 +141,19 @@ public class HomeScene : JalvirioScene
 			}
 			foreach(GameObject go in m_languageText)
 				go.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_SPANISH");
-		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.Language.FR) {
+		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.FRENCH_LANGUAGE) {
 			foreach (GameObject go in m_languageImage) {
 				go.GetComponent<Image>().sprite = m_languageFrench;
 			}
 			foreach(GameObject go in m_languageText)
 				go.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_FRENCH");
-		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.Language.DE) {
+		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.GERMAN_LANGUAGE) {
 			foreach (GameObject go in m_languageImage) {
 				go.GetComponent<Image>().sprite = m_languageGerman;
 			}
 			foreach(GameObject go in m_languageText)
 				go.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_GERMAN");
-		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.Language.KR) {
+		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.KOREAN_LANGUAGE) {
 			foreach (GameObject go in m_languageImage) {
 				go.GetComponent<Image>().sprite = m_languageKorean;
 			}

@@ -17,14 +17,16 @@ public enum eMaterialCategories
     ABSTRACT_MATERIAL_CATEGORY,
     LIQUID_MATERIAL_CATEGORY,
     SUN_AND_SKY_MATERIAL_CATEGORY,
-    ROCKS_MATERIAL_CATEGORY
+    ROCKS_MATERIAL_CATEGORY,
+    ELEMENTS_MATERIAL_CATEGORY,
+    FURNISHINGS_MATERIAL_CATEGORY,
+    NONE_MATERIAL_CATEGORY,
+    SCIENCE_MATERIAL_CATEGORY,
+    SPACE_MATERIAL_CATEGORY,
+    TRINKETS_MATERIAL_CATEGORY,
+    WORLD_MATERIAL_CATEGORY
 };
 
-public struct sMaterialCategory
-{
-    public eMaterialCategories  materialCategory;
-    public string               materialCategoryName;
-};
 /// <summary>
 /// This constitutes an actual material instance.
 /// </summary>

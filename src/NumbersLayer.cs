@@ -137,7 +137,7 @@ public class NumbersLayer : Layer
 
 			// In Painter mode only pieces of the working palette colour show a number. Other modes
 			// show every piece.
-			if ( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter && !( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter &&
+			if ( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint && !( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint &&
 				 m_Pieces[i].m_PaletteID == m_PaletteController.GetWorkingID() ) ) continue;
 
 			iMeshIDVertCount 		+= m_Pieces[i].m_IDVerts.Length;
@@ -167,7 +167,7 @@ public class NumbersLayer : Layer
 			if ( m_Pieces[i].m_State != Piece.PieceState.Locked && m_Settings.GetNumbersHideAfterFilling() )
 				continue;
 
-			if ( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter && !( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter &&
+			if ( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint && !( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint &&
 				 m_Pieces[i].m_PaletteID == m_PaletteController.GetWorkingID() ) ) continue;
 
 			// Piece triangle indices start at 0, so they are shifted by the piece's first vertex
@@ -216,10 +216,10 @@ public class NumbersLayer : Layer
 				// Frames with m_FrameNum % 4 equal to 0 or 1 show the numbers and 2 or 3 hide
 				// them, so these hint styles blink every two frames. Outside Painter mode the
 				// numbers always show.
-				if ( ( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter && m_Settings.GetPreferencesHintStyle() == Settings.HintStyle.SomeNumbersNoLines && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
-					 ( m_Settings.GetPreferencesHintStyle() == Settings.HintStyle.AllNumbers && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
-					 ( m_Settings.GetPreferencesHintStyle() == Settings.HintStyle.AllNumbersAndLines && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
-					 m_Settings.GetProgramGameMode() != Settings.ProgramGameMode.Painter )
+				if ( ( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint && m_Settings.GetPreferencesHintStyle() == 0 && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
+					 ( m_Settings.GetPreferencesHintStyle() == 1 && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
+					 ( m_Settings.GetPreferencesHintStyle() == 2 && Game.Instance.m_PaintScene.m_FrameNum % 4 < 2 ) ||
+					 m_Settings.GetProgramGameMode() != (int)Game.GameMode.Hint )
 				{
 					m_MRRenderer.enabled	= true;
 				}

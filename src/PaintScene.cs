@@ -606,7 +606,7 @@ public class PaintScene : JalvirioScene {
 		if (m_Game.ShouldShowClock ()) {
 			if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 				m_ScoreKeeper.FinalizeScore ();
-			} else if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Leaderboard) {
+			} else if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 				m_TimeKeeper.FinalizeTime (m_Clock.GetTime ());
 			}
 		}
@@ -631,14 +631,14 @@ public class PaintScene : JalvirioScene {
 		Game.Log ("CheckAchievementsAfterFinishing eFinishLevel" + LevelDone);
 		// The achievement is chosen by offset from eFinishEasy, so the difficulty levels must line
 		// up with the order of the finish achievements.
-		m_GPGSController.AchievementMade ((GPGSController.Achievements)((int)GPGSController.Achievements.eFinishEasy + LevelDone));
+		m_GPGSController.AchievementMade ((GPGSController.Achievements)((int)GPGSController.Achievements.eFinishLevel0 + LevelDone));
 		if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 			Game.Log ("CheckAchievementsAfterFinishing eBeatTheClock");
 			m_GPGSController.AchievementMade (GPGSController.Achievements.eBeatTheClock);
 		}
 		// No-mistakes is only awarded when mistakes are shown and the mode counts them.
 		if (m_Settings.GetPreferencesShowMistakes () && m_MissKeeper.GetNumMisses () == 0) {
-			if ((m_Settings.GetProgramGameMode () == (int)Game.GameMode.Normal) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Hint) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Leaderboard)) {
+			if ((m_Settings.GetProgramGameMode () == (int)Game.GameMode.Normal) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Hint) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) || (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed)) {
 				Game.Log ("CheckAchievementsAfterFinishing eMakeNoMistakes");
 				m_GPGSController.AchievementMade (GPGSController.Achievements.eMakeNoMistakes);
 			}
@@ -650,7 +650,7 @@ public class PaintScene : JalvirioScene {
 	}
 
 	private void CheckLeaderboardAfterFinishing () {
-		if (m_PatternInfo.bLeaderboardPattern && (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Leaderboard)) {
+		if (m_PatternInfo.bLeaderboardPattern && (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed)) {
 			Game.Log ("CheckLeaderboardAfterFinishing..pattern is a leaderboard and mode is timed");
 			// The submitted value is the clock time, so it must be read before any reset of the
 			// clock.
@@ -700,7 +700,7 @@ public class PaintScene : JalvirioScene {
 	public void DoLoadRestart () {
 		// Timed and Leaderboard modes always restart the pattern on load, so saved progress cannot
 		// shorten a timed run.
-		if ((m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) || m_Settings.GetProgramGameMode () == (int)Game.GameMode.Leaderboard) {
+		if ((m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) || m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 			m_Pattern.Restart (true);
 		}
 		// The duration scales with size; with 50 pieces it is 50 times TIMED_SECONDS_PER_PIECE.

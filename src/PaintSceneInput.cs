@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using P31;
 using System.Collections;
 using System.Collections.Generic;
 // intended to be used within PaintScene

@@ -66,7 +66,7 @@ public class PaintedLayer : Layer
 			if ( go.transform.childCount > 250 )	// 1 painted mesh gameobject per hard limit of 250 children.
 				bDestroyOldObject		= true;
 			
-			else if ( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.FreePlay )	// If we're in freeplay then destroy all children objects before proceeding.
+			else if ( m_Settings.GetProgramGameMode() == (int)Game.GameMode.CreativePaint )	// If we're in freeplay then destroy all children objects before proceeding.
 				bDestroyOldObject 		= true;
 
 			else			// If we're in game/painter mode...

@@ -323,7 +323,7 @@ public class Pattern : MonoBehaviour {
     //*********************************************************
     public void UpdateWorkingPalette()
     {
-        m_PaletteController.PrepareWorkingPalette(this, m_Settings.GetProgramGameMode() == (int)ProgramGameMode.FREE_COLOR ? m_Settings.GetPaletteCurrentPaletteName() : "Pattern", m_Settings.GetPaletteDisplayOrder(), m_Settings.GetPaletteDisplayOrderReverse(), m_Settings.GetPaletteRemoveUnusedColors());
+        m_PaletteController.PrepareWorkingPalette(this, m_Settings.GetProgramGameMode() == (int)Game.GameMode.CreativePaint ? m_Settings.GetPaletteCurrentPaletteName() : "Pattern", m_Settings.GetPaletteDisplayOrder(), m_Settings.GetPaletteDisplayOrderReverse(), m_Settings.GetPaletteRemoveUnusedColors());
         m_PatternLayers.m_Layers[1].m_bUpdateMesh = true;
     }
 
@@ -366,7 +366,7 @@ public class Pattern : MonoBehaviour {
             m_Pieces[i].Finish();
         }
 
-        if (m_Settings.GetProgramGameMode() == (int)ProgramGameMode.SCENE_COLOR || m_Settings.GetProgramGameMode() == (int)ProgramGameMode.NUMBER_COLOR)
+        if (m_Settings.GetProgramGameMode() == (int)Game.GameMode.InstantPaint || m_Settings.GetProgramGameMode() == (int)Game.GameMode.Normal)
         {
             m_PaletteController.SetWorkingID(-1);
         }
@@ -385,7 +385,7 @@ public class Pattern : MonoBehaviour {
     //*****************************
     public Piece FindPieceFromPoint(Vector3 point)
     {
-        if (m_Settings.GetProgramGameMode() == (int)ProgramGameMode.GAME_MINDER && m_Settings.GetPreferencesHintStyle() == (int)PreferencesHintStyle.NORMAL)
+        if (m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint && m_Settings.GetPreferencesHintStyle() == 0)
         {
             // The pick tolerance shrinks as the camera zooms in, so it stays the same size on
             // screen.

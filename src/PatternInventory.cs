@@ -749,12 +749,12 @@ public class PatternInventory : MonoBehaviour
         {
             // The game is locked when there are more sets than the free allowance, or in a beta
             // test. The allowance used depends on whether the reward set is installed.
-            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.GameLocked : Game.ProgramLockedState.GameUnlocked);
+            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
 
         }
         else
         {
-            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalAvailableFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.GameLocked : Game.ProgramLockedState.GameUnlocked);
+            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalAvailableFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
 
 
         }
@@ -775,11 +775,11 @@ public class PatternInventory : MonoBehaviour
         if (m_Sets.Exists(x => x.setID == Game.Instance.StarterRewardSet))
         {
             // Unlike Start, this assigns the field directly and ignores BETA_TEST.
-            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalFreeSets ? Game.ProgramLockedState.GameLocked : Game.ProgramLockedState.GameUnlocked);
+            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalFreeSets ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
         }
         else
         {
-            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalAvailableFreeSets ? Game.ProgramLockedState.GameLocked : Game.ProgramLockedState.GameUnlocked);
+            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalAvailableFreeSets ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
         }
 
    

@@ -153,7 +153,7 @@ public class PatternLayers : MonoBehaviour
 		// The numbers are always rebuilt because in Painter mode they depend on the working
 		// colour.
 		m_Layers[1].m_bUpdateMesh	= true;
-		if ( m_Settings.GetProgramGameMode() == Settings.ProgramGameMode.Painter )
+		if ( m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint )
 		{
 			m_Layers[2].m_bUpdateMesh = true;
 			m_Layers[3].m_bUpdateMesh = true;

@@ -142,7 +142,7 @@ public class TwitterController : MonoBehaviour
         // Logs out after every attempt, so each share asks for login again.
         TwitterAndroid.logout();
 
-        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE);
+        Game.Instance.LoadJalvirioScene(Game.eScenes.INFO_SCENE, false);
     }
 
     void twitterInitializedEvent()

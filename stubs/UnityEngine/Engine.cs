@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static string RootPath = FindRoot();
 		public static string DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".paint-by-numbers");
 		public static bool QuitRequested;
+		/// <summary>The exceptions the game's scripts have thrown so far.</summary>
+		public static List<Exception> Errors = new List<Exception>();
 		public static int LoadedLevel = -1;
 
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -51,6 +53,7 @@ namespace UnityEngine
 			s_PendingLevel = -1;
 			LoadedLevel = -1;
 			QuitRequested = false;
+			Errors.Clear();
 			Time.time = 0;
 			Time.frameCount = 0;
 			Input.Clear();
@@ -155,9 +158,16 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				Report(e.InnerException);
+				return null;
 			}
+		}
+
+		/// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
+		static void Report(Exception e)
+		{
+			Errors.Add(e);
+			Print("exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 		}
 
 		/// <summary>Sends a message with arguments to every active behaviour that has it (OnApplicationPause).</summary>
@@ -237,7 +247,16 @@ namespace UnityEngine
 		static void Advance(Coroutine co)
 		{
 			if (co.m_Done) return;
-			bool more = co.m_Routine.MoveNext();
+			bool more;
+			try
+			{
+				more = co.m_Routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Report(e);
+				more = false;
+			}
 			if (!more)
 			{
 				co.m_Done = true;

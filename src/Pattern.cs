@@ -397,7 +397,7 @@ public class Pattern : MonoBehaviour {
             foreach (int id in pieceList)
             {
                 // Check that the piece is unpainted and matches the working palette.
-                if (m_Pieces[id].m_State == (int)PieceState.UNPAINTED && m_Pieces[id].m_PaletteID == Game.Instance.m_PaletteController.GetWorkingID())
+                if (m_Pieces[id].m_State == Piece.PieceState.Unfilled && m_Pieces[id].m_PaletteID == Game.Instance.m_PaletteController.GetWorkingID())
                 {
                     // find the bezier curve closest to your pick
                     float dist = m_Pieces[id].ClosestDistanceToPiece(point);
@@ -689,7 +689,7 @@ public class Pattern : MonoBehaviour {
         {
             for (int i = 0; i < m_Pieces.Count; i++)
             {
-                if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED && m_Pieces[i].m_PaletteID == palID)
+                if (m_Pieces[i].m_State == Piece.PieceState.Unfilled && m_Pieces[i].m_PaletteID == palID)
                 {
                     ++numRemaining;
                 }
@@ -724,7 +724,7 @@ public class Pattern : MonoBehaviour {
         m_PiecesFilled = 0;
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
             {
                 ++m_PiecesRemaining;
                 lastID = i;
@@ -739,7 +739,7 @@ public class Pattern : MonoBehaviour {
         m_MaterialController.ClearSlotCounts();
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State != (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State != Piece.PieceState.Unfilled)
             {
                 m_MaterialController.IncrementSlotCount(m_Pieces[i].m_MaterialSlot);
             }
@@ -753,7 +753,7 @@ public class Pattern : MonoBehaviour {
                 m_PaletteController.ClearWorkingPaletteNumberUnfilledPieces();
                 for (int i = 0; i < m_Pieces.Count; i++)
                 {
-                    if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+                    if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
                     {
                         m_PaletteController.IncrementWorkingPaletteNumberUnfilledPieces(m_Pieces[i].m_PaletteID);
                     }
@@ -846,7 +846,7 @@ public class Pattern : MonoBehaviour {
         // palette ID.
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
             {
                 palette.IncrementNumberUnfilledPieces(m_Pieces[i].m_PaletteID);
             }

@@ -77,6 +77,7 @@ public class GPGSController : MonoBehaviour
         // The second call comes later, so the top-center placement is the one left in effect.
         PlayGameServices.setAchievementToastSettings(GPGToastPlacement.BottomCenter, 50);
         PlayGameServices.setAchievementToastSettings(GPGToastPlacement.TopCenter, 50);
+        StartCoroutine(Authenticate());
 	}
 
     void OnEnable()
@@ -104,8 +105,7 @@ public class GPGSController : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits until an authentication event gives a result; nothing in this class starts this
-    /// coroutine.
+    /// Waits until an authentication event gives a result; Start runs it.
     /// </summary>
     IEnumerator Authenticate()
     {

@@ -1,0 +1,36 @@
+// Stands in for the shared parts of the Prime31 plugins: P31Error (the error the Facebook plugin
+// reports), Utils.logObject (prints a plugin result) and the P31 namespace PaintSceneInput.cs imports.
+using System;
+using System.Collections;
+
+namespace Prime31
+{
+	public class P31Error
+	{
+		public string message;
+	}
+
+	public static class Utils
+	{
+		public static void logObject(object obj)
+		{
+			IDictionary dict = obj as IDictionary;
+			if (dict == null)
+			{
+				Console.WriteLine("prime31: " + obj);
+				return;
+			}
+			foreach (DictionaryEntry entry in dict)
+				Console.WriteLine("prime31: " + entry.Key + " = " + entry.Value);
+		}
+	}
+}
+
+namespace P31
+{
+	// PaintSceneInput.cs imports this namespace and uses nothing from it; a namespace exists for
+	// another assembly only through a type in it.
+	public static class P31Namespace
+	{
+	}
+}

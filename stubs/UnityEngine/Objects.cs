@@ -133,6 +133,12 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
+		/// <summary>Calls the named method (any visibility, no arguments) on every script of this object.</summary>
+		public void SendMessage(string methodName)
+		{
+			foreach (Component c in m_Components.ToList()) if (c is MonoBehaviour) Engine.Send(c, methodName);
+		}
+
 		public static GameObject Find(string name)
 		{
 			return Engine.Objects.FirstOrDefault(g => g && g.name == name && g.activeInHierarchy);
@@ -145,6 +151,7 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }

@@ -8,6 +8,7 @@ public class HintLinesLayer : LinesLayer
 
 	public override void Awake()
 	{
+		Start();
 		m_LayerName = "HintLines";
 	}
 	

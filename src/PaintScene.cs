@@ -498,6 +498,11 @@ public class PaintScene : JalvirioScene {
 	public void OnDestroy () {
 		Game.Log ("PaintScene.OnDestroy");
 		m_Pattern.DeleteChildren ();
+		// The layers leave with the scene, so the next Start adds the only set on "Pattern".
+		foreach (Layer PatternLayer in m_Pattern.m_PatternLayers.m_Layers) {
+			Destroy (PatternLayer);
+		}
+		Destroy (m_Pattern.m_PatternLayers);
 	}
 
 	public void OnInput () {

@@ -60,11 +60,12 @@ namespace UnityEngine
 			PlayerPrefs.s_Values = null;
 		}
 
-		/// <summary>Sends OnApplicationQuit, then destroys every object (OnDisable, OnDestroy).</summary>
+		/// <summary>Sends OnApplicationQuit, then destroys every object (OnDisable, OnDestroy), the scene's first.</summary>
 		public static void Shutdown()
 		{
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationQuit");
-			foreach (GameObject go in Objects.ToList()) DestroyNow(go);
+			// the scene's objects go first, then those kept by DontDestroyOnLoad, as when the scene unloads
+			foreach (GameObject go in Objects.OrderBy(g => g.transform.root.gameObject.m_Keep).ToList()) DestroyNow(go);
 			Objects.Clear();
 		}
 

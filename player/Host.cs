@@ -3,14 +3,19 @@ using UnityEngine;
 
 public static class Host
 {
-	/// <summary>Presses and releases the left button at a screen pixel, then lets the tap resolve.</summary>
-	public static void Tap(float x, float y)
+	/// <summary>Presses and releases the left button at a screen pixel, count times a frame apart (a double or
+	/// triple tap), then lets the tap resolve.</summary>
+	public static void Tap(float x, float y, int count = 1)
 	{
 		Input.mousePosition = new Vector3(x, y, 0);
-		Input.SetMouseButton(0, true);
-		Engine.Step();
-		Input.SetMouseButton(0, false);
-		Engine.Run(0.2f);
+		for (int i = 0; i < count; i++)
+		{
+			if (i > 0) Engine.Step();
+			Input.SetMouseButton(0, true);
+			Engine.Step();
+			Input.SetMouseButton(0, false);
+		}
+		Engine.Run(0.5f);
 	}
 
 	/// <summary>Presses at one pixel, moves to the other over a third of a second, and releases.</summary>

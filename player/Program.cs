@@ -46,7 +46,7 @@ public static class Program
 				Engine.Step();
 				break;
 			case "tap":
-				Host.Tap(Number(words[1]), Number(words[2]));
+				Host.Tap(Number(words[1]), Number(words[2]), words.Length > 3 ? (int)Number(words[3]) : 1);
 				break;
 			case "drag":
 				Host.Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));

@@ -88,6 +88,9 @@ public static class Scenes
 				// the painting area: the screen below a 64 pixel top bar and above a 96 pixel bottom bar
 				UIObject("InputRegion", canvas.transform, Screen.width / 2f, 96 + (Screen.height - 160) / 2f, Screen.width, Screen.height - 160);
 				scene.GetComponent<PaintScene>().m_StartNumbertexture = new Texture2D(64, 64);
+				// the Creative palette list: the panel that receives one entry per palette, and the entry prefab
+				UIObject("PaletteListContentPanel", canvas.transform, Screen.width / 2f, Screen.height / 2f, 400, 600);
+				scene.GetComponent<PaletteDialog>().paletteListPrefabButton = Prefab("PaletteListItem", typeof(PaletteListButton));
 				break;
 			case Game.eScenes.SETS_SCENE:
 				UIObject("SetsContentPanel", canvas.transform, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height);

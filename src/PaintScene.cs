@@ -581,11 +581,11 @@ public class PaintScene : JalvirioScene {
 
 	/// <summary>
 	/// Waits one second before finalising, so the time-out shows before the palette closes; only
-	/// Timed mode finalises a score here.
+	/// Scored mode finalises a score here.
 	/// </summary>
 	private System.Collections.IEnumerator DoPatternJustTimedOut () {
 		yield return new UnityEngine.WaitForSeconds (1.0f);
-		if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
+		if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Scored) {
 			m_ScoreKeeper.FinalizeScore ();
 		}
 		// Closes the palette dialog Without Saving When timeout
@@ -606,19 +606,17 @@ public class PaintScene : JalvirioScene {
 		foreach (UnityEngine.GameObject Particle in m_ColorBurstParticleSystems) {
 			Particle.GetComponent<UnityEngine.ParticleSystem> ().Play ();
 		}
-		// Scores and times are finalised only in modes that show a clock; Timed keeps a score and
-		// Leaderboard keeps a time.
+		// Scores and times are finalised only in modes that show a clock; Scored keeps a score,
+		// with the finish bonus, and Timed keeps a time.
 		if (m_Game.ShouldShowClock ()) {
-			if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
+			if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Scored) {
+				m_ScoreKeeper.PatternFinish ();
 				m_ScoreKeeper.FinalizeScore ();
 			} else if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 				m_TimeKeeper.FinalizeTime (m_Clock.GetTime ());
 			}
 		}
 		m_FinishKeeper.DoFinish ();
-		// The finish count is raised after DoFinish, so DoFinish sees the count from before this
-		// finish.
-		m_FinishKeeper.m_NumTimesFinished++;
 		m_ActivityKeeper.SaveActivity ();
 		m_PatternInventory.UpdatePatternFinish (true);
 		CheckAchievementsAfterFinishing ();

@@ -13,7 +13,7 @@ public class PaintSceneInput : MonoBehaviour
 	private const int DRAG_TOLERACE_SQ = 200;
 	private const float PINCH_TOLERANCE = 5.0f;
 	private const float PINCH_SPEED = 2.0f;
-	private const float MULTI_CLICK_TIME = 0.01f;
+	private const float MULTI_CLICK_TIME = 0.3f;
 	private const float DRAG_DELAY_TIME = 1.0f;
 	private const float DRAG_DECELERATION = -50000.0f;
 	private const float NUM_DRAG_VELOCITIES = 5f;

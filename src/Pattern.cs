@@ -582,6 +582,13 @@ public class Pattern : MonoBehaviour {
 
         CalculateNumberPiecesRemaining();
 
+        // Scored mode scores the fill, and below the color it finishes.
+        bool bScored = Game.Instance.ShouldShowScore();
+        if (bScored)
+        {
+            Game.Instance.m_ScoreKeeper.PaintPiece(piece.m_PaletteID);
+        }
+
         m_PatternLayers.m_Layers[1].CreateMesh();
 
         if (Game.Instance.ShouldAdvancePalette())
@@ -589,6 +596,10 @@ public class Pattern : MonoBehaviour {
             // Advances only when the last piece of the painted color was filled.
             if (m_PaletteController.GetWorkingPaletteNumberUnfilledPieces(piece.m_PaletteID) == 0)
             {
+                if (bScored)
+                {
+                    Game.Instance.m_ScoreKeeper.FinishColor();
+                }
                 Game.Instance.m_AudioController.PlayAudio(AudioController.eAudioClips.CompleteColor);
                 PaletteAutoAdvance(piece.m_ID);
 

@@ -451,6 +451,7 @@ public class PatternInventory : MonoBehaviour
 			float progress = 0;
 
             string[] fileArray = System.IO.Directory.GetFiles(dirName,"*.dat");
+            Array.Sort(fileArray, StringComparer.Ordinal);
 
             foreach (string filename in fileArray)
             {

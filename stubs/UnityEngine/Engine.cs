@@ -64,7 +64,8 @@ namespace UnityEngine
 		public static void Shutdown()
 		{
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationQuit");
-			foreach (GameObject go in Objects.ToList()) DestroyNow(go);
+			// the scene's objects go first, then those kept by DontDestroyOnLoad
+			foreach (GameObject go in Objects.OrderBy(g => g.m_Keep).ToList()) DestroyNow(go);
 			Objects.Clear();
 		}
 

@@ -184,12 +184,19 @@ public class ModeScene : JalvirioScene
 	}
 
 	/// <summary>
-	/// Saves the pattern status and settings before switching mode.
+	/// Starts the chosen pattern again (its saved status goes, and the loaded copy restarts when it
+	/// is that pattern), saves settings and switches mode.
 	/// </summary>
 	public void DoReset()
 	{	
 		m_AudioController.PlayAudio(AudioController.eAudioClips.Restart);
 		m_Pattern.SaveStatus();
+		PatternInventory.PatternInfo patternInfo;
+		m_PatternInventory.GetCurrentPatternInfo(out patternInfo);
+		if (m_Pattern.m_PatternID == patternInfo.patternID)
+			m_Pattern.Restart(true);
+		System.IO.File.Delete(patternInfo.staPath);
+		System.IO.File.Delete(patternInfo.mistakePath);
 		m_Game.WriteSettings();
 		OnMode(mode);
 	}	

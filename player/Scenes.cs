@@ -89,6 +89,16 @@ public static class Scenes
 				UIObject("InputRegion", canvas.transform, Screen.width / 2f, 96 + (Screen.height - 160) / 2f, Screen.width, Screen.height - 160);
 				scene.GetComponent<PaintScene>().m_StartNumbertexture = new Texture2D(64, 64);
 				break;
+			case Game.eScenes.OPTIONS_SCENE:
+				// the volume sliders: the screen pushes the stored (or reset) volumes into them and they pass them on
+				OptionsScene options = scene.GetComponent<OptionsScene>();
+				Slider music = UIObject("BackgroundMusicSlider", canvas.transform, 0, 0, 200, 30).AddComponent<Slider>();
+				music.maxValue = 100;
+				music.onValueChanged.AddListener(options.OnBackgroundMusicVolume);
+				Slider effects = UIObject("SoundEffectsSlider", canvas.transform, 0, 0, 200, 30).AddComponent<Slider>();
+				effects.maxValue = 100;
+				effects.onValueChanged.AddListener(options.OnSoundFxVolume);
+				break;
 			case Game.eScenes.SETS_SCENE:
 				UIObject("SetsContentPanel", canvas.transform, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height);
 				scene.GetComponent<SetsScene>().m_SetListPrefabButton = Prefab("SetListButton", typeof(SetListButton));

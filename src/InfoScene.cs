@@ -216,6 +216,8 @@ public class InfoScene : JalvirioScene
 		if (bUpdated)
 			return;
 		
+		// The keepers hold the last loaded pattern's records until the current one's are read.
+		m_ActivityKeeper.LoadActivity();
 		
 		// If saved to gallery updates status text fields
 		switch (Game.Instance.m_ScreenShotState)

@@ -114,9 +114,22 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
+		public class SliderEvent : UnityEngine.Events.UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
 		public float minValue = 0, maxValue = 1;
 		float m_Value;
-		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, minValue, maxValue); } }
+		/// <summary>Setting a new value tells the listeners, as a drag does.</summary>
+		public float value
+		{
+			get { return m_Value; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == m_Value) return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
+		}
 	}
 
 	public class Scrollbar : Selectable

@@ -24,6 +24,9 @@ public class MenuTests
 		Engine.Run(0.5f);
 	}
 
+	/// <summary>The company-site handler of Home and the promo pages (On...URLButton).</summary>
+	static readonly string SiteButton = typeof(HomeScene).GetMethods().First(m => m.Name.StartsWith("On") && m.Name.EndsWith("URLButton")).Name;
+
 	static GameHost StartAtHome(string data = null)
 	{
 		GameHost host = new GameHost(data);
@@ -53,7 +56,7 @@ public class MenuTests
 				Assert.Equal("HomeScene", host.SceneName);
 			}
 			foreach (string button in new[] { "OnPinterestButton", "OnTwitterButton", "OnWordPressButton", "OnFlickrButton", "OnYouTubeButton",
-				"OnFacebookButton", "OnFacebookLikeButton", "OnRentadexURLButton", "OnRateThisAppButton" })
+				"OnFacebookButton", "OnFacebookLikeButton", SiteButton, "OnRateThisAppButton" })
 				Click(button);
 			string output = host.Output.ToString();
 			Assert.Equal(9, output.Split('\n').Count(l => l.StartsWith("open: ")));
@@ -217,7 +220,7 @@ public class MenuTests
 			Click("OnUpsellButton");
 			Click("OnRightClick");
 			Assert.Equal("JalvirioPlayPC2Scene", host.SceneName);
-			Click("OnRentadexURLButton");
+			Click(SiteButton);
 			Assert.Contains("open: http://", host.Output.ToString());
 			Click("OnLeftClick");
 			Assert.Equal("JalvirioPlayPC1Scene", host.SceneName);

@@ -36,7 +36,7 @@ public static class DownloadServer
 		if (fileName == setID + ".zip" && Directory.Exists(setFolder))
 		{
 			MemoryStream zip = new MemoryStream();
-			new FastZip().CreateZip(zip, setFolder, false, null, null, true);
+			new FastZip().CreateZip(zip, setFolder, false, (string)null, null, true);
 			bytes = zip.ToArray();
 		}
 		else if (File.Exists(Path.Combine(setFolder, fileName)))

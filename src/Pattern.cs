@@ -323,7 +323,7 @@ public class Pattern : MonoBehaviour {
     //*********************************************************
     public void UpdateWorkingPalette()
     {
-        m_PaletteController.PrepareWorkingPalette(this, m_Settings.GetProgramGameMode() == (int)ProgramGameMode.FREE_COLOR ? m_Settings.GetPaletteCurrentPaletteName() : "Pattern", m_Settings.GetPaletteDisplayOrder(), m_Settings.GetPaletteDisplayOrderReverse(), m_Settings.GetPaletteRemoveUnusedColors());
+        m_PaletteController.PrepareWorkingPalette(this, m_Settings.GetProgramGameMode() == (int)Game.GameMode.CreativePaint ? m_Settings.GetPaletteCurrentPaletteName() : "Pattern", m_Settings.GetPaletteDisplayOrder(), m_Settings.GetPaletteDisplayOrderReverse(), m_Settings.GetPaletteRemoveUnusedColors());
         m_PatternLayers.m_Layers[1].m_bUpdateMesh = true;
     }
 
@@ -366,7 +366,7 @@ public class Pattern : MonoBehaviour {
             m_Pieces[i].Finish();
         }
 
-        if (m_Settings.GetProgramGameMode() == (int)ProgramGameMode.SCENE_COLOR || m_Settings.GetProgramGameMode() == (int)ProgramGameMode.NUMBER_COLOR)
+        if (m_Settings.GetProgramGameMode() == (int)Game.GameMode.InstantPaint || m_Settings.GetProgramGameMode() == (int)Game.GameMode.Normal)
         {
             m_PaletteController.SetWorkingID(-1);
         }
@@ -385,7 +385,7 @@ public class Pattern : MonoBehaviour {
     //*****************************
     public Piece FindPieceFromPoint(Vector3 point)
     {
-        if (m_Settings.GetProgramGameMode() == (int)ProgramGameMode.GAME_MINDER && m_Settings.GetPreferencesHintStyle() == (int)PreferencesHintStyle.NORMAL)
+        if (m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint && m_Settings.GetPreferencesHintStyle() == 0)
         {
             // The pick tolerance shrinks as the camera zooms in, so it stays the same size on
             // screen.
@@ -397,7 +397,7 @@ public class Pattern : MonoBehaviour {
             foreach (int id in pieceList)
             {
                 // Check that the piece is unpainted and matches the working palette.
-                if (m_Pieces[id].m_State == (int)PieceState.UNPAINTED && m_Pieces[id].m_PaletteID == Game.Instance.m_PaletteController.GetWorkingID())
+                if (m_Pieces[id].m_State == Piece.PieceState.Unfilled && m_Pieces[id].m_PaletteID == Game.Instance.m_PaletteController.GetWorkingID())
                 {
                     // find the bezier curve closest to your pick
                     float dist = m_Pieces[id].ClosestDistanceToPiece(point);
@@ -689,7 +689,7 @@ public class Pattern : MonoBehaviour {
         {
             for (int i = 0; i < m_Pieces.Count; i++)
             {
-                if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED && m_Pieces[i].m_PaletteID == palID)
+                if (m_Pieces[i].m_State == Piece.PieceState.Unfilled && m_Pieces[i].m_PaletteID == palID)
                 {
                     ++numRemaining;
                 }
@@ -724,7 +724,7 @@ public class Pattern : MonoBehaviour {
         m_PiecesFilled = 0;
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
             {
                 ++m_PiecesRemaining;
                 lastID = i;
@@ -739,7 +739,7 @@ public class Pattern : MonoBehaviour {
         m_MaterialController.ClearSlotCounts();
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State != (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State != Piece.PieceState.Unfilled)
             {
                 m_MaterialController.IncrementSlotCount(m_Pieces[i].m_MaterialSlot);
             }
@@ -753,7 +753,7 @@ public class Pattern : MonoBehaviour {
                 m_PaletteController.ClearWorkingPaletteNumberUnfilledPieces();
                 for (int i = 0; i < m_Pieces.Count; i++)
                 {
-                    if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+                    if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
                     {
                         m_PaletteController.IncrementWorkingPaletteNumberUnfilledPieces(m_Pieces[i].m_PaletteID);
                     }
@@ -846,7 +846,7 @@ public class Pattern : MonoBehaviour {
         // palette ID.
         for (int i = 0; i < m_Pieces.Count; i++)
         {
-            if (m_Pieces[i].m_State == (int)PieceState.UNPAINTED)
+            if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
             {
                 palette.IncrementNumberUnfilledPieces(m_Pieces[i].m_PaletteID);
             }

@@ -629,9 +629,9 @@ public class PaintScene : JalvirioScene {
 	private void CheckAchievementsAfterFinishing () {
 		int LevelDone = ChoosePatternScene.GetDifficultyLevel (m_PatternInfo.numPieces);
 		Game.Log ("CheckAchievementsAfterFinishing eFinishLevel" + LevelDone);
-		// The achievement is chosen by offset from eFinishEasy, so the difficulty levels must line
-		// up with the order of the finish achievements.
-		m_GPGSController.AchievementMade ((GPGSController.Achievements)((int)GPGSController.Achievements.eFinishLevel0 + LevelDone));
+		// The achievement is chosen by offset from eFinishLevel0; the levels past the last finish
+		// achievement count as that one.
+		m_GPGSController.AchievementMade ((GPGSController.Achievements)UnityEngine.Mathf.Min ((int)GPGSController.Achievements.eFinishLevel0 + LevelDone, (int)GPGSController.Achievements.eFinishLevel3));
 		if (m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed) {
 			Game.Log ("CheckAchievementsAfterFinishing eBeatTheClock");
 			m_GPGSController.AchievementMade (GPGSController.Achievements.eBeatTheClock);

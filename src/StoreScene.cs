@@ -403,6 +403,7 @@ public class StoreScene : JalvirioScene
 	public void OnRestoreAll()
 	{
 		Game.Log("StoreScene.OnRestoreAll");
+		m_bTableFilled = false;
 		StartCoroutine(m_Store.DoFullfillAll());
 	}
 	public void OnToggleAlphabetic()

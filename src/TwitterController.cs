@@ -118,7 +118,7 @@ public class TwitterController : MonoBehaviour
             Game.Log("PaintScene.OnTwitterButton TwitterAndroid.postStatusUpdate");
 
             m_TwitterPostStatus = eTwitterPostStatus.eTwitterPostRequested;
-            TwitterAndroid.postStatusUpdate("JalvirioPlay Mobile is so awesome! - Paint by Number on my mobile device! http:// rentadex.com @rentadex");
+            TwitterAndroid.postStatusUpdate("JalvirioPlay Mobile is so awesome! - Paint by Number on my mobile device! http://rentadex.com @rentadex");
 
             while (m_TwitterPostStatus == eTwitterPostStatus.eTwitterPostRequested)
             {

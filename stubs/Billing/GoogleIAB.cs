@@ -3,6 +3,7 @@
 // player owns. It answers unpaid: every purchase fails and nothing is owned. Only a test's own call
 // (TestAnswerPaid(true)) makes it take payment; nothing else sets that.
 using System;
+using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -40,7 +41,7 @@ namespace Prime31
 		{
 			List<GoogleSkuInfo> skuInfos = skus.Where(s_Prices.ContainsKey).Select(s => new GoogleSkuInfo { productId = s, price = s_Prices[s] }).ToList();
 			List<GooglePurchase> purchases = s_Owned.Where(skus.Contains).Select(s => new GooglePurchase { productId = s }).ToList();
-			Console.WriteLine("billing: queryInventory " + string.Join(",", skus) + " -> owned: " + string.Join(",", s_Owned));
+			Engine.Print("billing: queryInventory " + string.Join(",", skus) + " -> owned: " + string.Join(",", s_Owned));
 			GoogleIABManager.RaiseQueryInventorySucceeded(purchases, skuInfos);
 		}
 
@@ -48,13 +49,13 @@ namespace Prime31
 		{
 			if (!s_bAnswerPaid)
 			{
-				Console.WriteLine("billing: purchaseProduct " + sku + " -> unpaid");
+				Engine.Print("billing: purchaseProduct " + sku + " -> unpaid");
 				GoogleIABManager.RaisePurchaseFailed("Payment declined", 1);
 				return;
 			}
 			if (!s_Owned.Contains(sku))
 				s_Owned.Add(sku);
-			Console.WriteLine("billing: purchaseProduct " + sku + " -> paid");
+			Engine.Print("billing: purchaseProduct " + sku + " -> paid");
 			GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase { productId = sku });
 		}
 	}

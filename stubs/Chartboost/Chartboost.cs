@@ -3,6 +3,7 @@
 // Only a test's own call (TestAddRewardedVideo) gives it a video, which the next
 // showRewardedVideo plays to the end before it closes.
 using System;
+using UnityEngine;
 
 namespace ChartboostSDK
 {
@@ -21,12 +22,12 @@ namespace ChartboostSDK
 
 		public static void init(string appId, string appSignature)
 		{
-			Console.WriteLine("chartboost: init appId='" + appId + "'");
+			Engine.Print("chartboost: init appId='" + appId + "'");
 		}
 
 		public static void showInterstitial(string location)
 		{
-			Console.WriteLine("chartboost: showInterstitial " + location + " -> no ad, closed");
+			Engine.Print("chartboost: showInterstitial " + location + " -> no ad, closed");
 			if (didCloseInterstitial != null)
 				didCloseInterstitial(location);
 		}
@@ -36,13 +37,13 @@ namespace ChartboostSDK
 			if (s_RewardedVideos > 0)
 			{
 				s_RewardedVideos--;
-				Console.WriteLine("chartboost: showRewardedVideo " + location + " -> watched to the end");
+				Engine.Print("chartboost: showRewardedVideo " + location + " -> watched to the end");
 				if (didCompleteRewardedVideo != null)
 					didCompleteRewardedVideo(location, 1);
 			}
 			else
 			{
-				Console.WriteLine("chartboost: showRewardedVideo " + location + " -> no video, closed");
+				Engine.Print("chartboost: showRewardedVideo " + location + " -> no video, closed");
 			}
 			if (didCloseRewardedVideo != null)
 				didCloseRewardedVideo(location);

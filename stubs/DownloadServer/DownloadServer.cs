@@ -2,7 +2,6 @@
 // It serves from the local folder <persistentDataPath>/server (one sub-folder per set:
 // <SET>.inf, <SET>_small.png, <SET>_large.png and the pattern files); <SET>.zip is built from the
 // set's folder when asked for. served/ beside this file holds two hand-made sets to copy there.
-using System;
 using System.IO;
 using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
@@ -20,11 +19,11 @@ public static class DownloadServer
 	{
 		if (!Directory.Exists(Folder()))
 		{
-			Console.WriteLine("server: GET list -> not reachable (" + Folder() + " missing)");
+			Engine.Print("server: GET list -> not reachable (" + Folder() + " missing)");
 			return null;
 		}
 		string[] sets = Directory.GetDirectories(Folder()).Select(Path.GetFileName).Where(s => File.Exists(Path.Combine(Folder(), s, s + ".inf"))).OrderBy(s => s).ToArray();
-		Console.WriteLine("server: GET list -> " + string.Join(",", sets));
+		Engine.Print("server: GET list -> " + string.Join(",", sets));
 		return sets;
 	}
 
@@ -43,7 +42,7 @@ public static class DownloadServer
 		{
 			bytes = File.ReadAllBytes(Path.Combine(setFolder, fileName));
 		}
-		Console.WriteLine("server: GET " + setID + "/" + fileName + " -> " + (bytes == null ? "not found" : bytes.Length + " bytes"));
+		Engine.Print("server: GET " + setID + "/" + fileName + " -> " + (bytes == null ? "not found" : bytes.Length + " bytes"));
 		return bytes;
 	}
 }

@@ -16,7 +16,7 @@ namespace Prime31
 
 		public static void init(bool printKeyHash)
 		{
-			Console.WriteLine("facebook: init");
+			Engine.Print("facebook: init");
 		}
 
 		public static bool isSessionValid()
@@ -27,13 +27,13 @@ namespace Prime31
 		public static void loginWithReadPermissions(string[] permissions)
 		{
 			s_bSessionValid = true;
-			Console.WriteLine("facebook: loginWithReadPermissions " + string.Join(",", permissions) + " -> session opened");
+			Engine.Print("facebook: loginWithReadPermissions " + string.Join(",", permissions) + " -> session opened");
 			FacebookManager.RaiseSessionOpened();
 		}
 
 		public static void showFacebookShareDialog(Dictionary<string, object> parameters)
 		{
-			Console.WriteLine("facebook: showFacebookShareDialog " + string.Join(" ", parameters.Select(p => p.Key + "='" + p.Value + "'")));
+			Engine.Print("facebook: showFacebookShareDialog " + string.Join(" ", parameters.Select(p => p.Key + "='" + p.Value + "'")));
 			FacebookManager.Instance().StartCoroutine(FacebookManager.RaiseGraphRequestCompletedNextFrame(parameters));
 		}
 	}

@@ -1,6 +1,6 @@
 // Stands in for FlurryAndroid, the metrics service plugin (Flurry Analytics for Android).
 // It sends nothing: it prints each session start and event with its parameters.
-using System;
+using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,16 +8,16 @@ public static class FlurryAndroid
 {
 	public static void onStartSession(string apiKey, bool initializeInMainThread, bool enableTestAds)
 	{
-		Console.WriteLine("flurry: onStartSession " + apiKey);
+		Engine.Print("flurry: onStartSession " + apiKey);
 	}
 
 	public static void logEvent(string eventName)
 	{
-		Console.WriteLine("flurry: logEvent " + eventName);
+		Engine.Print("flurry: logEvent " + eventName);
 	}
 
 	public static void logEvent(string eventName, Dictionary<string, string> parameters)
 	{
-		Console.WriteLine("flurry: logEvent " + eventName + " " + string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value)));
+		Engine.Print("flurry: logEvent " + eventName + " " + string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value)));
 	}
 }

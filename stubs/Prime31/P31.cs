@@ -1,6 +1,6 @@
 // Stands in for the shared parts of the Prime31 plugins: P31Error (the error the Facebook plugin
 // reports), Utils.logObject (prints a plugin result) and the P31 namespace PaintSceneInput.cs imports.
-using System;
+using UnityEngine;
 using System.Collections;
 
 namespace Prime31
@@ -17,11 +17,11 @@ namespace Prime31
 			IDictionary dict = obj as IDictionary;
 			if (dict == null)
 			{
-				Console.WriteLine("prime31: " + obj);
+				Engine.Print("prime31: " + obj);
 				return;
 			}
 			foreach (DictionaryEntry entry in dict)
-				Console.WriteLine("prime31: " + entry.Key + " = " + entry.Value);
+				Engine.Print("prime31: " + entry.Key + " = " + entry.Value);
 		}
 	}
 }

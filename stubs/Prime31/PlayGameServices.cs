@@ -2,6 +2,7 @@
 // There is no Play Games account: authenticate signs in a local player, and the other calls print
 // what they were asked and raise the events the real service sends back.
 using System;
+using UnityEngine;
 using System.Collections.Generic;
 
 namespace Prime31
@@ -19,12 +20,12 @@ namespace Prime31
 
 		public static void setAchievementToastSettings(GPGToastPlacement placement, int offset)
 		{
-			Console.WriteLine("gpgs: setAchievementToastSettings " + placement + " " + offset);
+			Engine.Print("gpgs: setAchievementToastSettings " + placement + " " + offset);
 		}
 
 		public static void authenticate()
 		{
-			Console.WriteLine("gpgs: authenticate -> signed in " + LOCAL_PLAYER_ID);
+			Engine.Print("gpgs: authenticate -> signed in " + LOCAL_PLAYER_ID);
 			GPGManager.RaiseAuthenticationSucceeded(LOCAL_PLAYER_ID);
 		}
 
@@ -33,24 +34,24 @@ namespace Prime31
 			bool newlyUnlocked = !s_Unlocked.Contains(achievementId);
 			if (newlyUnlocked)
 				s_Unlocked.Add(achievementId);
-			Console.WriteLine("gpgs: unlockAchievement " + achievementId + (newlyUnlocked ? " (new)" : ""));
+			Engine.Print("gpgs: unlockAchievement " + achievementId + (newlyUnlocked ? " (new)" : ""));
 			GPGManager.RaiseUnlockAchievementSucceeded(achievementId, newlyUnlocked);
 		}
 
 		public static void submitScore(string leaderboardId, long score, string scoreTag)
 		{
-			Console.WriteLine("gpgs: submitScore " + leaderboardId + " " + score);
+			Engine.Print("gpgs: submitScore " + leaderboardId + " " + score);
 			GPGManager.RaiseSubmitScoreSucceeded(leaderboardId, new Dictionary<string, object> { { "score", score } });
 		}
 
 		public static void showAchievements()
 		{
-			Console.WriteLine("gpgs: showAchievements unlocked: " + string.Join(", ", s_Unlocked));
+			Engine.Print("gpgs: showAchievements unlocked: " + string.Join(", ", s_Unlocked));
 		}
 
 		public static void showLeaderboards()
 		{
-			Console.WriteLine("gpgs: showLeaderboards");
+			Engine.Print("gpgs: showLeaderboards");
 		}
 	}
 

@@ -15,7 +15,7 @@ public static class ScreenshotManager
 	{
 		string folder = Path.Combine(Application.persistentDataPath, "gallery", albumName);
 		string path = Path.Combine(folder, fileName + ".png");
-		Console.WriteLine("screenshot: Save " + path);
+		Engine.Print("screenshot: Save " + path);
 		try
 		{
 			Directory.CreateDirectory(folder);
@@ -23,7 +23,7 @@ public static class ScreenshotManager
 		}
 		catch (IOException e)
 		{
-			Console.WriteLine("screenshot: not saved: " + e.Message);
+			Engine.Print("screenshot: not saved: " + e.Message);
 			yield break;
 		}
 		yield return null;

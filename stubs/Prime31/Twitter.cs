@@ -3,6 +3,7 @@
 // service sends back (a local user signs in) and print what they were given. A test may make the
 // service reject the next post (TestRejectNextPost), as Twitter does with a duplicate status.
 using System;
+using UnityEngine;
 using System.Collections.Generic;
 
 namespace Prime31
@@ -20,7 +21,7 @@ namespace Prime31
 
 		public static void init(string consumerKey, string consumerSecret, string callbackUrlScheme)
 		{
-			Console.WriteLine("twitter: init");
+			Engine.Print("twitter: init");
 			TwitterManager.RaiseTwitterInitialized();
 		}
 
@@ -32,13 +33,13 @@ namespace Prime31
 		public static void showLoginDialog(bool useExternalBrowserForAuthentication)
 		{
 			s_bLoggedIn = true;
-			Console.WriteLine("twitter: showLoginDialog -> logged in " + LOCAL_USER);
+			Engine.Print("twitter: showLoginDialog -> logged in " + LOCAL_USER);
 			TwitterManager.RaiseLoginSucceeded(LOCAL_USER);
 		}
 
 		public static void postStatusUpdate(string status)
 		{
-			Console.WriteLine("twitter: postStatusUpdate '" + status + "'");
+			Engine.Print("twitter: postStatusUpdate '" + status + "'");
 			if (s_RejectNextPost != null)
 			{
 				string error = s_RejectNextPost;
@@ -52,7 +53,7 @@ namespace Prime31
 		public static void logout()
 		{
 			s_bLoggedIn = false;
-			Console.WriteLine("twitter: logout");
+			Engine.Print("twitter: logout");
 		}
 	}
 

@@ -7,7 +7,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		public string message;
 	}
 
 	public static class Utils

@@ -13,6 +13,8 @@ public static class Program
 	{
 		int data = Array.IndexOf(args, "--data");
 		if (data >= 0 && data + 1 < args.Length) Engine.DataPath = Path.GetFullPath(args[data + 1]);
+		int server = Array.IndexOf(args, "--server");
+		if (server >= 0 && server + 1 < args.Length) DownloadServer.FolderPath = Path.GetFullPath(args[server + 1]);
 		Scenes.Register();
 		Engine.StartScene(0);
 		Engine.Step();

@@ -1,7 +1,8 @@
 // Stands in for the game's download server, which serves the pattern sets on sale.
-// It serves from the local folder <persistentDataPath>/server (one sub-folder per set:
-// <SET>.inf, <SET>_small.png, <SET>_large.png and the pattern files); <SET>.zip is built from the
-// set's folder when asked for. served/ beside this file holds two hand-made sets to copy there.
+// It serves from the local folder that FolderPath names (the start program's --server DIR; by default
+// <persistentDataPath>/server), one sub-folder per set: <SET>.inf, <SET>_small.png, <SET>_large.png and
+// the pattern files; <SET>.zip is built from the set's folder when asked for. served/ beside this file
+// holds two hand-made sets.
 using System.IO;
 using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
@@ -9,9 +10,11 @@ using UnityEngine;
 
 public static class DownloadServer
 {
+	public static string FolderPath;
+
 	static string Folder()
 	{
-		return Path.Combine(Application.persistentDataPath, "server");
+		return FolderPath ?? Path.Combine(Application.persistentDataPath, "server");
 	}
 
 	// The sets on sale, or null when the server cannot be reached.

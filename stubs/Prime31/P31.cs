@@ -1,5 +1,5 @@
 // Stands in for the shared parts of the Prime31 plugins: P31Error (the error the Facebook plugin
-// reports), Utils.logObject (prints a plugin result) and the P31 namespace PaintSceneInput.cs imports.
+// reports) and Utils.logObject (prints a plugin result).
 using UnityEngine;
 using System.Collections;
 
@@ -22,14 +22,5 @@ namespace Prime31
 			foreach (DictionaryEntry entry in dict)
 				Engine.Print("prime31: " + entry.Key + " = " + entry.Value);
 		}
-	}
-}
-
-namespace P31
-{
-	// PaintSceneInput.cs imports this namespace and uses nothing from it; a namespace exists for
-	// another assembly only through a type in it.
-	public static class P31Namespace
-	{
 	}
 }

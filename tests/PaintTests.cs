@@ -34,23 +34,6 @@ public class PaintTests
 		return paint;
 	}
 
-	/// <summary>What the service stand-ins print (on the console) while the action runs.</summary>
-	static string Printed(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
-	}
-
 	static Piece.PieceState[] States() { return Pattern.m_Pieces.Select(p => p.m_State).ToArray(); }
 
 	static string PatternFile(GameHost host, string extension) { return Path.Combine(host.DataPath, "patterns", "SPMM", "SPMM002" + extension); }
@@ -160,7 +143,7 @@ public class PaintTests
 		using (GameHost host = new GameHost())
 		{
 			Paint(host, Game.GameMode.Normal);
-			string asked = Printed(() => { foreach (int piece in new[] { 0, 3, 1, 4, 2, 5 }) Tap(piece); });
+			foreach (int piece in new[] { 0, 3, 1, 4, 2, 5 }) Tap(piece);
 			Assert.Equal(-1, Game.Instance.m_PaletteController.GetWorkingID());
 			Assert.Equal(1, Game.Instance.m_FinishKeeper.m_NumTimesFinished);
 			// version 1, no scores, no times, one finish
@@ -168,7 +151,7 @@ public class PaintTests
 			PatternInventory.PatternInfo info;
 			Game.Instance.m_PatternInventory.GetCurrentPatternInfo(out info);
 			Assert.True(info.bPaintingFinished);
-			Assert.Contains("gpgs: unlockAchievement", asked);
+			Assert.Contains("gpgs: unlockAchievement", host.Output.ToString());
 			Assert.Empty(Engine.Errors);
 		}
 	}
@@ -220,23 +203,20 @@ public class PaintTests
 			Assert.Equal("6:33", clock.GetTimeString());
 			Camera camera = GameObject.Find("Main Camera").GetComponent<Camera>();
 			PaletteController palette = Game.Instance.m_PaletteController;
-			string asked = Printed(() =>
+			while (Pattern.m_PiecesRemaining > 0)
 			{
-				while (Pattern.m_PiecesRemaining > 0)
+				Piece next = Pattern.m_Pieces.First(p => p.m_State == Piece.PieceState.Unfilled && p.m_PaletteID == palette.GetWorkingID());
+				Vector3 pixel = camera.WorldToScreenPoint(next.m_IDPoint);
+				Host.Tap(pixel.x, pixel.y);
+				if (Pattern.m_PiecesRemaining == 143)
 				{
-					Piece next = Pattern.m_Pieces.First(p => p.m_State == Piece.PieceState.Unfilled && p.m_PaletteID == palette.GetWorkingID());
-					Vector3 pixel = camera.WorldToScreenPoint(next.m_IDPoint);
-					Host.Tap(pixel.x, pixel.y);
-					if (Pattern.m_PiecesRemaining == 143)
-					{
-						Engine.Run(3);
-						Assert.Equal("6:30", clock.GetTimeString());
-					}
+					Engine.Run(3);
+					Assert.Equal("6:30", clock.GetTimeString());
 				}
-			});
+			}
 			Assert.Equal(Clock.ClockState.StoppedState, clock.GetClockState());
 			int time = clock.GetTime();
-			Assert.Contains("gpgs: submitScore LB_SP2M006 " + time, asked);
+			Assert.Contains("gpgs: submitScore LB_SP2M006 " + time, host.Output.ToString());
 			Assert.Equal(new[] { 1, 0, 1, time, 1 }, Ints(Path.Combine(host.DataPath, "patterns", "SP2M", "SP2M006.act")));
 			Assert.Empty(Engine.Errors);
 		}

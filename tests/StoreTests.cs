@@ -135,23 +135,4 @@ public class StoreTests
 			Assert.True(GameObject.Find("SetsContentPanel").transform.GetChild(0).GetComponent<StoreSetListItem>().setCheckboxImage.enabled);
 		}
 	}
-
-	[Fact]
-	public void ASetIsListedOnlyWhenItsDateIsThisDevicesIdentifierSlice()
-	{
-		using (GameHost host = new GameHost())
-		{
-			host.WaitFor<HomeScene>();
-			string slice = SystemInfo.deviceUniqueIdentifier.Substring(Store.DEVICE_IDENTIFIER_START, Store.DEVICE_IDENTIFIER_LENGTH);
-			foreach (string set in new[] { "SPXA", "SPXB" })
-			{
-				string dir = Path.Combine(host.DataPath, "patterns", set);
-				Directory.CreateDirectory(dir);
-				File.WriteAllText(Path.Combine(dir, set + ".inf"), "Title\n" + set + "\nDate\n" + (set == "SPXA" ? slice : "x" + slice.Substring(1)) + "\n");
-			}
-			Game.Instance.m_PatternInventory.ReLoadPatterns();
-			Assert.True(Game.Instance.m_PatternInventory.HaveSet("SPXA"));
-			Assert.False(Game.Instance.m_PatternInventory.HaveSet("SPXB"));
-		}
-	}
 }

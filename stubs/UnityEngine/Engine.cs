@@ -147,15 +147,13 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static object Send(Object target, string message, params object[] args)
+		internal static object Send(Object target, string message)
 		{
-			MethodInfo m;
-			if (args.Length == 0) m = FindMessage(target.GetType(), message);
-			else m = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = FindMessage(target.GetType(), message);
 			if (m == null) return null;
 			try
 			{
-				return m.Invoke(target, args.Length == 0 ? null : args);
+				return m.Invoke(target, null);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -169,12 +167,6 @@ namespace UnityEngine
 		{
 			Errors.Add(e);
 			Print("exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
-		}
-
-		/// <summary>Sends a message with arguments to every active behaviour that has it (OnApplicationPause).</summary>
-		public static void Broadcast(string message, params object[] args)
-		{
-			foreach (MonoBehaviour b in Behaviours()) Send(b, message, args);
 		}
 
 		internal static void Awaken(Behaviour b)
@@ -224,25 +216,10 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { m_Routine = routine, m_Owner = owner, m_Name = routine.GetType().Name };
+			Coroutine co = new Coroutine { m_Routine = routine, m_Owner = owner };
 			s_Coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine co in s_Coroutines.Where(c => c.m_Owner == owner && (name == null || c.m_Name.Contains("<" + name + ">"))).ToList())
-			{
-				co.m_Done = true;
-				s_Coroutines.Remove(co);
-			}
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Send(owner, method);
 		}
 
 		static void Advance(Coroutine co)

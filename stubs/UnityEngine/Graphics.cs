@@ -10,15 +10,11 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public class Texture : Object
 	{
 		public virtual int width { get; protected set; }
 		public virtual int height { get; protected set; }
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
 	}
 
 	public class Texture2D : Texture
@@ -60,10 +56,8 @@ namespace UnityEngine
 		{
 			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, colors[j * w + i]);
 		}
-		public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length)); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int w, int h) { width = w; height = h; m_Pixels = new Color32[w * h]; return true; }
 
 		/// <summary>Reads the screen into the texture: nothing is drawn, so the screen is blank (white).</summary>
 		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, false); }
@@ -137,11 +131,9 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 		public Material(Material source) { shader = source.shader; name = source.name; m_Properties = new Dictionary<string, object>(source.m_Properties); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetColor(string n, Color c) { m_Properties[n] = c; }
 		public Color GetColor(string n) { return m_Properties.TryGetValue(n, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string n, float f) { m_Properties[n] = f; }
-		public float GetFloat(string n) { return m_Properties.TryGetValue(n, out object v) ? (float)v : 0; }
 		public void SetInt(string n, int i) { m_Properties[n] = (float)i; }
 		public void SetVector(string n, Vector4 v) { m_Properties[n] = v; }
 		public void SetTexture(string n, Texture t) { m_Properties[n] = t; }
@@ -166,8 +158,6 @@ namespace UnityEngine
 		public int vertexCount { get { return vertices.Length; } }
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; tangents = new Vector4[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void Optimize() { }
-		public void RecalculateNormals() { normals = vertices.Select(v => new Vector3(0, 0, -1)).ToArray(); }
-		public void RecalculateBounds() { }
 
 		public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
@@ -191,7 +181,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Renderer : Component

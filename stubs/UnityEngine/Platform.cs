@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string persistentDataPath { get { Directory.CreateDirectory(Engine.DataPath); return Engine.DataPath; } }
 		public static string streamingAssetsPath { get { return Path.Combine(Engine.RootPath, "StreamingAssets"); } }
-		public static int loadedLevel { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(int index) { Engine.LoadLevel(index); }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void OpenURL(string url) { Engine.Print("open: " + url); }
@@ -61,9 +60,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -95,7 +92,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return s_Now[button] && !s_Previous[button]; }
 		public static bool GetMouseButtonUp(int button) { return !s_Now[button] && s_Previous[button]; }
 		public static float GetAxisRaw(string axis) { return axis == "Mouse ScrollWheel" ? scrollWheel : 0; }
-		public static float GetAxis(string axis) { return GetAxisRaw(axis); }
 		public static void ResetInputAxes() { scrollWheel = 0; }
 	}
 
@@ -135,10 +131,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) ? int.Parse(v) : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void Save() { }
 	}
 

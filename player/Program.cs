@@ -70,7 +70,7 @@ public static class Program
 	}
 
 	/// <summary>Calls a public handler on the current scene's components, as its button would.</summary>
-	static void Click(string handler, string arg)
+	public static void Click(string handler, string arg)
 	{
 		string component = handler.Contains('.') ? handler.Substring(0, handler.LastIndexOf('.')) : null;
 		string method = handler.Substring(handler.LastIndexOf('.') + 1);

@@ -58,7 +58,6 @@ public static class Scenes
 	static GameObject Prefab(string name, Type component)
 	{
 		GameObject go = UIObject(name, null, 0, 0, 400, 100);
-		Engine.Objects.Remove(go);
 		Component item = go.AddComponent(component);
 		foreach (var field in component.GetFields())
 		{
@@ -67,6 +66,7 @@ public static class Scenes
 			if (field.FieldType == typeof(Button)) child.AddComponent<Image>();
 			field.SetValue(item, child.AddComponent(field.FieldType));
 		}
+		foreach (Transform part in go.GetComponentsInChildren<Transform>(true)) Engine.Objects.Remove(part.gameObject);
 		return go;
 	}
 

@@ -8,19 +8,10 @@ using Xunit;
 /// </summary>
 public class AdsPlayGamesMetricsTests
 {
-	/// <summary>Waits for home and for the pattern inventory to have loaded.</summary>
-	public static HomeScene Home(GameHost host)
-	{
-		HomeScene home = host.WaitFor<HomeScene>();
-		for (int i = 0; i < 300 && !Game.Instance.m_PatternInventory.m_FinishedLoading; i++) Engine.Step();
-		Assert.True(Game.Instance.m_PatternInventory.m_FinishedLoading);
-		return home;
-	}
-
 	/// <summary>Opens the paint scene on a pattern in a game mode and waits for the pattern to load.</summary>
 	public static PaintScene OpenPaint(GameHost host, string patternID, Game.GameMode mode)
 	{
-		Home(host);
+		host.WaitForHome();
 		Game.Instance.m_Settings.SetPatternCurrentPatternCode(patternID);
 		Game.Instance.m_Settings.SetProgramGameMode((int)mode);
 		Game.Instance.LoadJalvirioScene(Game.eScenes.PAINT_SCENE, true);
@@ -41,7 +32,7 @@ public class AdsPlayGamesMetricsTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Home(host).OnChoosePatternButton();
+			host.WaitForHome().OnChoosePatternButton();
 			Assert.Contains("chartboost: showInterstitial", host.Output.ToString());
 			host.WaitFor<ChoosePatternScene>();
 			Assert.False(Game.Instance.m_ChartboostController.shouldBlockSceneUI);
@@ -53,7 +44,7 @@ public class AdsPlayGamesMetricsTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Home(host).OnChoosePatternButton();
+			host.WaitForHome().OnChoosePatternButton();
 			ChoosePatternScene choose = host.WaitFor<ChoosePatternScene>();
 			PatternInventory inventory = Game.Instance.m_PatternInventory;
 			while (inventory.m_Sets[inventory.m_CurrentSet].setID != Game.Instance.StarterRewardSet) choose.OnRightButtonClick();
@@ -87,7 +78,7 @@ public class AdsPlayGamesMetricsTests
 			Assert.DoesNotContain("gpgs: unlockAchievement", host.Output.ToString());
 			Assert.DoesNotContain("gpgs: submitScore", host.Output.ToString());
 
-			HomeScene home = Home(host);
+			HomeScene home = host.WaitForHome();
 			Assert.Contains("gpgs: authenticate", host.Output.ToString());
 			gpgs.AchievementMade(GPGSController.Achievements.eTellTheWorld);
 			gpgs.LeaderboardSubmitScore("LB_TEST", 42);
@@ -112,7 +103,7 @@ public class AdsPlayGamesMetricsTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Home(host);
+			host.WaitForHome();
 			PatternInventory inventory = Game.Instance.m_PatternInventory;
 			int index = inventory.m_Patterns.FindIndex(p => p.patternID == "SPMM001");
 			PatternInventory.PatternInfo info = inventory.m_Patterns[index];
@@ -144,7 +135,7 @@ public class AdsPlayGamesMetricsTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Home(host).OnChoosePatternButton();
+			host.WaitForHome().OnChoosePatternButton();
 			ChoosePatternScene choose = host.WaitFor<ChoosePatternScene>();
 			PatternInventory.PatternInfo pattern;
 			Game.Instance.m_PatternInventory.GetCurrentPatternInfoFromIndex(0, out pattern);

@@ -37,6 +37,15 @@ public sealed class GameHost : IDisposable
 		throw new Exception("scene " + typeof(T).Name + " not reached; output:\n" + Output);
 	}
 
+	/// <summary>Runs frames until home is reached and the pattern inventory has finished loading.</summary>
+	public HomeScene WaitForHome()
+	{
+		HomeScene home = WaitFor<HomeScene>();
+		for (int frame = 0; frame < 1000 && !Game.Instance.m_PatternInventory.m_FinishedLoading; frame++) Engine.Step();
+		Assert.True(Game.Instance.m_PatternInventory.m_FinishedLoading);
+		return home;
+	}
+
 	public T Scene<T>() where T : MonoBehaviour
 	{
 		return Engine.Objects.Where(g => g && g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,16 +12,9 @@ using Xunit;
 public class MenuTests
 {
 	/// <summary>Calls a handler on the current scene as the start program's "click" does ("[Component.]Method").</summary>
-	static void Click(string handler, params object[] args)
+	static void Click(string handler, object arg = null)
 	{
-		string type = handler.Contains('.') ? handler.Split('.')[0] : null;
-		string method = handler.Split('.').Last();
-		var target = Engine.Objects.Where(g => g && g.activeInHierarchy && g.transform.root.gameObject.name != "Game")
-			.SelectMany(g => g.GetComponents<MonoBehaviour>())
-			.Where(c => type == null || c.GetType().Name == type)
-			.Select(c => (c, m: c.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length)))
-			.First(t => t.m != null);
-		target.m.Invoke(target.c, args);
+		Program.Click(handler, arg == null ? null : Convert.ToString(arg, CultureInfo.InvariantCulture));
 		Engine.Run(0.5f);
 	}
 
@@ -30,8 +24,7 @@ public class MenuTests
 	static GameHost StartAtHome(string data = null)
 	{
 		GameHost host = new GameHost(data);
-		host.WaitFor<HomeScene>();
-		while (!Game.Instance.m_PatternInventory.m_FinishedLoading) Engine.Step();
+		host.WaitForHome();
 		return host;
 	}
 

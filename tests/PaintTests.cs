@@ -21,8 +21,7 @@ public class PaintTests
 	/// <summary>Opens the pattern in the given mode through Continue and waits until its input opens.</summary>
 	static PaintScene Paint(GameHost host, Game.GameMode mode, string code = "SPMM002")
 	{
-		host.WaitFor<HomeScene>();
-		for (int frame = 0; frame < 1000 && !Game.Instance.m_PatternInventory.m_FinishedLoading; frame++) Engine.Step();
+		host.WaitForHome();
 		Game.Instance.m_Settings.SetProgramGameMode((int)mode);
 		Game.Instance.m_Settings.SetPatternCurrentPatternCode(code);
 		host.Scene<HomeScene>().OnContinuePatternButton();

@@ -11,7 +11,7 @@ public class ShareTests
 {
 	static InfoScene OpenInfo(GameHost host)
 	{
-		AdsPlayGamesMetricsTests.Home(host).OnChoosePatternButton();
+		host.WaitForHome().OnChoosePatternButton();
 		host.WaitFor<ChoosePatternScene>().OnInfo(0);
 		return host.WaitFor<InfoScene>();
 	}

@@ -66,22 +66,10 @@ namespace Prime31
 		public static event Action<GooglePurchase> purchaseSucceededEvent;
 		public static event Action<string, int> purchaseFailedEvent;
 
-		internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
-		{
-			if (queryInventorySucceededEvent != null)
-				queryInventorySucceededEvent(purchases, skus);
-		}
+		internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 
-		internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
-		{
-			if (purchaseSucceededEvent != null)
-				purchaseSucceededEvent(purchase);
-		}
+		internal static void RaisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 
-		internal static void RaisePurchaseFailed(string error, int response)
-		{
-			if (purchaseFailedEvent != null)
-				purchaseFailedEvent(error, response);
-		}
+		internal static void RaisePurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
 	}
 }

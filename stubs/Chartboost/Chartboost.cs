@@ -28,8 +28,7 @@ namespace ChartboostSDK
 		public static void showInterstitial(string location)
 		{
 			Engine.Print("chartboost: showInterstitial " + location + " -> no ad, closed");
-			if (didCloseInterstitial != null)
-				didCloseInterstitial(location);
+			didCloseInterstitial?.Invoke(location);
 		}
 
 		public static void showRewardedVideo(string location)
@@ -38,15 +37,13 @@ namespace ChartboostSDK
 			{
 				s_RewardedVideos--;
 				Engine.Print("chartboost: showRewardedVideo " + location + " -> watched to the end");
-				if (didCompleteRewardedVideo != null)
-					didCompleteRewardedVideo(location, 1);
+				didCompleteRewardedVideo?.Invoke(location, 1);
 			}
 			else
 			{
 				Engine.Print("chartboost: showRewardedVideo " + location + " -> no video, closed");
 			}
-			if (didCloseRewardedVideo != null)
-				didCloseRewardedVideo(location);
+			didCloseRewardedVideo?.Invoke(location);
 		}
 	}
 }

@@ -57,17 +57,12 @@ namespace Prime31
 			return s_Instance;
 		}
 
-		internal static void RaiseSessionOpened()
-		{
-			if (sessionOpenedEvent != null)
-				sessionOpenedEvent();
-		}
+		internal static void RaiseSessionOpened() { sessionOpenedEvent?.Invoke(); }
 
 		internal static IEnumerator RaiseGraphRequestCompletedNextFrame(object result)
 		{
 			yield return null;
-			if (graphRequestCompletedEvent != null)
-				graphRequestCompletedEvent(result);
+			graphRequestCompletedEvent?.Invoke(result);
 		}
 	}
 }

@@ -64,22 +64,10 @@ namespace Prime31
 		public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
 		public static event Action<string, string> submitScoreFailedEvent;
 
-		internal static void RaiseAuthenticationSucceeded(string playerId)
-		{
-			if (authenticationSucceededEvent != null)
-				authenticationSucceededEvent(playerId);
-		}
+		internal static void RaiseAuthenticationSucceeded(string playerId) { authenticationSucceededEvent?.Invoke(playerId); }
 
-		internal static void RaiseUnlockAchievementSucceeded(string achievementId, bool newlyUnlocked)
-		{
-			if (unlockAchievementSucceededEvent != null)
-				unlockAchievementSucceededEvent(achievementId, newlyUnlocked);
-		}
+		internal static void RaiseUnlockAchievementSucceeded(string achievementId, bool newlyUnlocked) { unlockAchievementSucceededEvent?.Invoke(achievementId, newlyUnlocked); }
 
-		internal static void RaiseSubmitScoreSucceeded(string leaderboardId, Dictionary<string, object> report)
-		{
-			if (submitScoreSucceededEvent != null)
-				submitScoreSucceededEvent(leaderboardId, report);
-		}
+		internal static void RaiseSubmitScoreSucceeded(string leaderboardId, Dictionary<string, object> report) { submitScoreSucceededEvent?.Invoke(leaderboardId, report); }
 	}
 }

@@ -27,7 +27,7 @@ public static class ScreenshotManager
 			yield break;
 		}
 		yield return null;
-		if (callback && ScreenshotFinishedSaving != null)
-			ScreenshotFinishedSaving(path);
+		if (callback)
+			ScreenshotFinishedSaving?.Invoke(path);
 	}
 }

@@ -65,28 +65,12 @@ namespace Prime31
 		public static event Action<object> requestDidFinishEvent;
 		public static event Action<string> requestDidFailEvent;
 
-		internal static void RaiseTwitterInitialized()
-		{
-			if (twitterInitializedEvent != null)
-				twitterInitializedEvent();
-		}
+		internal static void RaiseTwitterInitialized() { twitterInitializedEvent?.Invoke(); }
 
-		internal static void RaiseLoginSucceeded(string username)
-		{
-			if (loginSucceededEvent != null)
-				loginSucceededEvent(username);
-		}
+		internal static void RaiseLoginSucceeded(string username) { loginSucceededEvent?.Invoke(username); }
 
-		internal static void RaiseRequestDidFinish(object result)
-		{
-			if (requestDidFinishEvent != null)
-				requestDidFinishEvent(result);
-		}
+		internal static void RaiseRequestDidFinish(object result) { requestDidFinishEvent?.Invoke(result); }
 
-		internal static void RaiseRequestDidFail(string error)
-		{
-			if (requestDidFailEvent != null)
-				requestDidFailEvent(error);
-		}
+		internal static void RaiseRequestDidFail(string error) { requestDidFailEvent?.Invoke(error); }
 	}
 }

@@ -51,7 +51,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T>> m_Listeners = new List<UnityAction<T>>();
 		public void AddListener(UnityAction<T> a) { m_Listeners.Add(a); }
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 		public void Invoke(T arg) { foreach (UnityAction<T> a in m_Listeners.ToArray()) a(arg); }
 	}
 }

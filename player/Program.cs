@@ -69,9 +69,15 @@ public static class Program
 		}
 	}
 
-	/// <summary>Calls a public handler on the current scene's components, as its button would.</summary>
+	/// <summary>Calls a public handler on the current scene's components, as its button would. A shown
+	/// lock image "Locked&lt;arg&gt;Image" lies over the buttons that pass arg and takes their tap.</summary>
 	public static void Click(string handler, string arg)
 	{
+		if (arg != null && Engine.Objects.Any(g => g && g.activeInHierarchy && g.name == "Locked" + arg + "Image"))
+		{
+			Engine.Print("locked: " + handler + " " + arg);
+			return;
+		}
 		string component = handler.Contains('.') ? handler.Substring(0, handler.LastIndexOf('.')) : null;
 		string method = handler.Substring(handler.LastIndexOf('.') + 1);
 		var targets = Engine.Objects.Where(g => g && g.activeInHierarchy)

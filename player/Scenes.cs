@@ -92,6 +92,11 @@ public static class Scenes
 				UIObject("PaletteListContentPanel", canvas.transform, Screen.width / 2f, Screen.height / 2f, 400, 600);
 				scene.GetComponent<PaletteDialog>().paletteListPrefabButton = Prefab("PaletteListItem", typeof(PaletteListButton));
 				break;
+			case Game.eScenes.MODE_SCENE:
+				// the lock images: each lies over its mode's buttons and takes their taps while it is shown
+				for (int mode = 0; mode < Game.NUM_GAME_MODES; mode++)
+					UIObject("Locked" + mode + "Image", canvas.transform, Screen.width / 2f, Screen.height / 2f, 200, 100).AddComponent<Image>();
+				break;
 			case Game.eScenes.OPTIONS_SCENE:
 				// the volume sliders: the screen pushes the stored (or reset) volumes into them and they pass them on
 				OptionsScene options = scene.GetComponent<OptionsScene>();

@@ -146,8 +146,8 @@ public class InfoScene : JalvirioScene
 
 
 	/// <summary>
-	/// Waits STATUS_DISPLAY_SECONDS, then blanks the status texts and puts the gallery and email
-	/// states back to disabled so UpdateUI does not show the same result again. The states are
+	/// Waits STATUS_DISPLAY_SECONDS, then blanks the status texts and puts the gallery, email and
+	/// Twitter states back to disabled so UpdateUI does not show the same result again. The states are
 	/// reset inside the loop, so with no status text objects they stay as they are.
 	/// </summary>
 	IEnumerator ClearStatus()
@@ -160,6 +160,7 @@ public class InfoScene : JalvirioScene
 		
 			Game.Instance.m_ScreenShotState = Game.eGalleryState.GALLERY_DISABLED;
 			Game.Instance.m_EmailState = Game.eEmailState.EMAIL_DISABLED;
+			Game.Instance.m_TwitterState = Game.eTwitterState.TWITTER_DISABLED;
 		}
 	}
 

@@ -90,8 +90,7 @@ public class JalvirioPanel : MonoBehaviour
         // while the puzzle is not in play
         if (m_FrameNum > 30*1000) 
         {
-            // Only the frame number is reset; m_DeltaTime keeps growing, so the next frame
-            // recomputes a value above the limit and resets again.
+            m_DeltaTime = 0;
             m_FrameNum = 0;
         }
 

@@ -332,7 +332,7 @@ public class PatternInventory : MonoBehaviour
 
 	void CreatePatternInventory()
 	{
-        // m_Patterns is not cleared here, so each reload appends another copy of every pattern.
+        m_Patterns.Clear();
         m_Sets.Clear();
 
 		// List the directories
@@ -748,14 +748,14 @@ public class PatternInventory : MonoBehaviour
 
         if (m_Sets.Exists(x => x.setID == Game.Instance.StarterRewardSet))
         {
-            // The game is locked when there are more sets than the free allowance, or in a beta
+            // The game is unlocked when there are more sets than the free allowance, or in a beta
             // test. The allowance used depends on whether the reward set is installed.
-            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
+            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.UnlockedState : Game.ProgramLockedState.LockedState);
 
         }
         else
         {
-            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalAvailableFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
+            Game.Instance.SetProgramLockedState((m_Sets.Count > Game.Instance.totalAvailableFreeSets) || Game.Instance.BETA_TEST ? Game.ProgramLockedState.UnlockedState : Game.ProgramLockedState.LockedState);
 
 
         }
@@ -776,11 +776,11 @@ public class PatternInventory : MonoBehaviour
         if (m_Sets.Exists(x => x.setID == Game.Instance.StarterRewardSet))
         {
             // Unlike Start, this assigns the field directly and ignores BETA_TEST.
-            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalFreeSets ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
+            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalFreeSets ? Game.ProgramLockedState.UnlockedState : Game.ProgramLockedState.LockedState);
         }
         else
         {
-            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalAvailableFreeSets ? Game.ProgramLockedState.LockedState : Game.ProgramLockedState.UnlockedState);
+            Game.Instance.m_ProgramLockedState = (m_Sets.Count > Game.Instance.totalAvailableFreeSets ? Game.ProgramLockedState.UnlockedState : Game.ProgramLockedState.LockedState);
         }
 
    

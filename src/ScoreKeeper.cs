@@ -270,8 +270,7 @@ public class ScoreKeeper : MonoBehaviour
 
 
         m_NumTimesScored = m_Scores.Count;
-        // Starting from 0, the best is never below 0 even when every score is negative.
-        m_BestScore = 0;
+        m_BestScore = m_Scores[0];
         int sum = 0;
         foreach (int score in m_Scores)
         {
@@ -279,8 +278,8 @@ public class ScoreKeeper : MonoBehaviour
             sum += score;
         }
 
-        // Adding 0.5 rounds positive averages: 7/2 = 3.5 gives 4.
-        m_AverageScore = (int)(0.5f + (float)sum / (float)m_NumTimesScored);
+        // Rounds half up, negative averages too: 7/2 = 3.5 gives 4, -7/2 = -3.5 gives -3.
+        m_AverageScore = (int)Math.Floor(0.5f + (float)sum / (float)m_NumTimesScored);
     }
 
     public void ResetScores()

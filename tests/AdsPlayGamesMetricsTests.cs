@@ -12,6 +12,7 @@ public class AdsPlayGamesMetricsTests
 	public static PaintScene OpenPaint(GameHost host, string patternID, Game.GameMode mode)
 	{
 		host.WaitForHome();
+		if (mode != Game.GameMode.Normal) host.BuyASet();
 		Game.Instance.m_Settings.SetPatternCurrentPatternCode(patternID);
 		Game.Instance.m_Settings.SetProgramGameMode((int)mode);
 		Game.Instance.LoadJalvirioScene(Game.eScenes.PAINT_SCENE, true);
@@ -140,7 +141,7 @@ public class AdsPlayGamesMetricsTests
 			PatternInventory.PatternInfo pattern;
 			Game.Instance.m_PatternInventory.GetCurrentPatternInfoFromIndex(0, out pattern);
 			choose.OnPatternClick(0);
-			host.WaitFor<ModeScene>().OnMode((int)Game.GameMode.Hint);
+			host.WaitFor<ModeScene>().OnMode((int)Game.GameMode.Normal);
 			string output = host.Output.ToString();
 			Assert.Contains("flurry: logEvent Launch_v4", output);
 			Assert.Contains("flurry: logEvent PatternSelect_v4 patternID=" + pattern.patternID + " difficulty=" + ChoosePatternScene.GetDifficultyLevel(pattern.numPieces), output);

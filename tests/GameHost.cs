@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Prime31;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,46 @@ public sealed class GameHost : IDisposable
 		for (int frame = 0; frame < 1000 && !Game.Instance.m_PatternInventory.m_FinishedLoading; frame++) Engine.Step();
 		Assert.True(Game.Instance.m_PatternInventory.m_FinishedLoading);
 		return home;
+	}
+
+	/// <summary>Makes the download server offer one set on sale, SP3M, made from a free set's files.</summary>
+	public void Serve()
+	{
+		string from = Path.Combine(Engine.RootPath, "StreamingAssets", "Patterns", "SPMM");
+		string dir = Path.Combine(DataPath, "server", "SP3M");
+		Directory.CreateDirectory(dir);
+		foreach (string file in Directory.GetFiles(from))
+			File.Copy(file, Path.Combine(dir, Path.GetFileName(file).Replace("SPMM", "SP3M")), true);
+		File.WriteAllText(Path.Combine(dir, "SP3M.inf"), "Title\nTest Set\nReleaseDate\n2026-01-02\nAvgNumPieces\n150\nContainsLeaderboardPattern\nTrue\nDescription_EN\nSix shapes.\n");
+	}
+
+	/// <summary>Opens the store from home, as its button does, and lets it list the sets.</summary>
+	public StoreScene OpenStore()
+	{
+		WaitForHome().OnGetMorePatternsButton();
+		StoreScene scene = WaitFor<StoreScene>();
+		Engine.Run(1);
+		return scene;
+	}
+
+	/// <summary>Buys the served set from the store with the billing stand-in's test answer "paid", as a buyer
+	/// would (this is what opens modes 1-5), and returns home.</summary>
+	public void BuyASet()
+	{
+		Serve();
+		StoreScene scene = OpenStore();
+		GoogleIAB.TestAnswerPaid(true);
+		try
+		{
+			scene.SetListSelected(0);
+			Engine.Run(1);
+		}
+		finally
+		{
+			GoogleIAB.TestAnswerPaid(false);
+		}
+		scene.GetComponent<NavigationPanel>().OnHomeClick();
+		WaitForHome();
 	}
 
 	public T Scene<T>() where T : MonoBehaviour

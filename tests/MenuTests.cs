@@ -61,10 +61,21 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ModeIsSavedAndResetStartsThePatternAgain()
+	public void ModesOneToFiveOpenAfterAPurchaseTheModeIsSavedAndResetStartsThePatternAgain()
 	{
 		using (GameHost host = StartAtHome())
 		{
+			Click("OnChoosePatternButton");
+			Click("OnPatternClick", 1);
+			Click("OnMode", 3);
+			Click("OnReset", 3);
+			Assert.Equal("ModeScene", host.SceneName);
+			Assert.Contains("locked: OnMode 3\nlocked: OnReset 3\n", host.Output.ToString());
+			Click("OnMode", 0);
+			Assert.Equal("PaintScene", host.SceneName);
+
+			Click("NavigationPanel.OnHomeClick");
+			host.BuyASet();
 			Click("OnChoosePatternButton");
 			Click("OnPatternClick", 1);
 			Click("OnMode", 3);

@@ -22,6 +22,7 @@ public class PaintTests
 	static PaintScene Paint(GameHost host, Game.GameMode mode, string code = "SPMM002")
 	{
 		host.WaitForHome();
+		if (mode != Game.GameMode.Normal) host.BuyASet();
 		Game.Instance.m_Settings.SetProgramGameMode((int)mode);
 		Game.Instance.m_Settings.SetPatternCurrentPatternCode(code);
 		host.Scene<HomeScene>().OnContinuePatternButton();
@@ -107,6 +108,7 @@ public class PaintTests
 	{
 		using (GameHost host = new GameHost())
 		{
+			host.BuyASet();
 			PaintScene paint = Paint(host, Game.GameMode.Normal);
 			PaletteDialog dialog = paint.GetComponent<PaletteDialog>();
 			dialog.OnSwatchSelected(2);
@@ -388,6 +390,7 @@ public class PaintTests
 	{
 		using (GameHost host = new GameHost())
 		{
+			host.BuyASet();
 			Paint(host, Game.GameMode.Normal);
 			Assert.False(Pattern.ApplyPaintMaterial(P(1), P(1).m_IDPoint, ePickClicks.SINGLE_CLICK));
 			Assert.Empty(Pattern.m_Undos);

@@ -10,24 +10,6 @@ using Xunit;
 /// </summary>
 public class StoreTests
 {
-	static void Serve(string dataPath)
-	{
-		string from = Path.Combine(Engine.RootPath, "StreamingAssets", "Patterns", "SPMM");
-		string dir = Path.Combine(dataPath, "server", "SP3M");
-		Directory.CreateDirectory(dir);
-		foreach (string file in Directory.GetFiles(from))
-			File.Copy(file, Path.Combine(dir, Path.GetFileName(file).Replace("SPMM", "SP3M")));
-		File.WriteAllText(Path.Combine(dir, "SP3M.inf"), "Title\nTest Set\nReleaseDate\n2026-01-02\nAvgNumPieces\n150\nContainsLeaderboardPattern\nTrue\nDescription_EN\nSix shapes.\n");
-	}
-
-	static StoreScene OpenStore(GameHost host)
-	{
-		host.WaitFor<HomeScene>().OnGetMorePatternsButton();
-		StoreScene scene = host.WaitFor<StoreScene>();
-		Engine.Run(1);
-		return scene;
-	}
-
 	static Store Store { get { return Game.Instance.m_Store; } }
 
 	[Fact]
@@ -35,8 +17,8 @@ public class StoreTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Serve(host.DataPath);
-			StoreScene scene = OpenStore(host);
+			host.Serve();
+			StoreScene scene = host.OpenStore();
 			GoogleIAB.TestAnswerPaid(true);
 			try
 			{
@@ -50,6 +32,7 @@ public class StoreTests
 			Assert.Equal(Store.ProductStatus.PurchasedInstalled, Store.m_ProductStatus[0]);
 			Assert.Equal(Store.PurchaseStatus.NOT_PURCHASING, Store.m_PurchaseStatus);
 			Assert.True(Game.Instance.m_PatternInventory.HaveSet("SP3M"));
+			Assert.Equal(18, Game.Instance.m_PatternInventory.m_Patterns.Count);
 			Assert.True(File.Exists(Path.Combine(host.DataPath, "patterns", "SP3M", "SP3M001.segt")));
 			string slice = SystemInfo.deviceUniqueIdentifier.Substring(Store.DEVICE_IDENTIFIER_START, Store.DEVICE_IDENTIFIER_LENGTH);
 			Assert.EndsWith("Date\n" + slice + "\n", File.ReadAllText(Path.Combine(host.DataPath, "patterns", "SP3M", "SP3M.inf")));
@@ -63,10 +46,10 @@ public class StoreTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			StoreScene scene = OpenStore(host);
+			StoreScene scene = host.OpenStore();
 			Assert.Equal(Store.ProductListStatus.PRODUCTLIST_FAILED, Store.m_ProductListStatus);
 
-			Serve(host.DataPath);
+			host.Serve();
 			scene.OnRetry();
 			Engine.Run(1);
 			Assert.Equal(Store.ProductListStatus.PRODUCTLIST_ACKNOWLEDGED, Store.m_ProductListStatus);
@@ -87,8 +70,8 @@ public class StoreTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Serve(host.DataPath);
-			StoreScene scene = OpenStore(host);
+			host.Serve();
+			StoreScene scene = host.OpenStore();
 			scene.SetListSelected(0);
 			Assert.Equal(Store.PurchaseStatus.PURCHASING_FAILED, Store.m_PurchaseStatus);
 			Engine.Run(1);
@@ -104,8 +87,8 @@ public class StoreTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			Serve(host.DataPath);
-			StoreScene scene = OpenStore(host);
+			host.Serve();
+			StoreScene scene = host.OpenStore();
 			scene.OnRestoreAll();
 			Engine.Run(1);
 			Assert.Equal(Store.RestoreStatus.RESTORE_NOT_STARTED, Store.m_RestoreStatus);

@@ -97,6 +97,10 @@ public static class Scenes
 				for (int mode = 0; mode < Game.NUM_GAME_MODES; mode++)
 					UIObject("Locked" + mode + "Image", canvas.transform, Screen.width / 2f, Screen.height / 2f, 200, 100).AddComponent<Image>();
 				break;
+			case Game.eScenes.INFO_SCENE:
+				// the line that shows a share's result
+				UIObject("StatusText", canvas.transform, Screen.width / 2f, 32, Screen.width, 30).AddComponent<Text>();
+				break;
 			case Game.eScenes.OPTIONS_SCENE:
 				// the volume sliders: the screen pushes the stored (or reset) volumes into them and they pass them on
 				OptionsScene options = scene.GetComponent<OptionsScene>();

@@ -195,6 +195,22 @@ public class PaintTests
 	}
 
 	[Fact]
+	public void BestAndAverageScoresHoldForNegativeScores()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.WaitForHome();
+			ScoreKeeper keeper = Game.Instance.m_ScoreKeeper;
+			foreach (var (scores, best, average) in new[] { (new[] { -10 }, -10, -10), (new[] { -10, -5 }, -5, -7), (new[] { 3, 4 }, 4, 4) })
+			{
+				keeper.ResetScores();
+				keeper.LoadScores(new BinaryReader(new MemoryStream(new[] { scores.Length }.Concat(scores).SelectMany(BitConverter.GetBytes).ToArray())));
+				Assert.Equal((best, average), (keeper.m_BestScore, keeper.m_AverageScore));
+			}
+		}
+	}
+
+	[Fact]
 	public void TimedCountsDownAndItsFinishKeepsTheTimeForTheLeaderboard()
 	{
 		using (GameHost host = new GameHost())
@@ -274,6 +290,12 @@ public class PaintTests
 			Host.Tap(932, Over[0].y);
 			Assert.Equal(Piece.PieceState.Filling, P(0).m_State);
 			Assert.Equal(0, Game.Instance.m_MissKeeper.GetNumMisses());
+			// the numbers blink by the frame count, which starts again from 0 past its limit
+			paint.m_DeltaTime = 30001 * 0.2f;
+			Engine.Step();
+			Assert.Equal(0, paint.m_FrameNum);
+			Engine.Run(1);
+			Assert.InRange(paint.m_FrameNum, 4, 5);
 			int[] styles = new int[4];
 			for (int i = 0; i < 4; i++)
 			{

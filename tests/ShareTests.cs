@@ -1,6 +1,7 @@
 using System.IO;
 using Prime31;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -75,6 +76,12 @@ public class ShareTests
 			Assert.Equal(Game.eTwitterState.TWITTER_SUCCESSFULL, Game.Instance.m_TwitterState);
 			Assert.Contains("twitter: postStatusUpdate", host.Output.ToString());
 			Assert.DoesNotContain("http:// ", host.Output.ToString());
+			Text status = GameObject.Find("StatusText").GetComponent<Text>();
+			Assert.Equal(Game.Instance.m_LanguageController.GetString("SOCIAL_TWITTERSUCCESS"), status.text);
+			// the result shows once: the status time puts the state back
+			Engine.Run(3);
+			Assert.Equal("", status.text);
+			Assert.Equal(Game.eTwitterState.TWITTER_DISABLED, Game.Instance.m_TwitterState);
 		}
 	}
 

@@ -59,6 +59,12 @@ public static class Program
 			case "wait":
 				Engine.Run(Number(words[1]));
 				break;
+			case "pause":
+				Engine.Pause(true);
+				Engine.Step();
+				Engine.Pause(false);
+				Engine.Step();
+				break;
 			case "quit":
 				Application.Quit();
 				Engine.Step();

@@ -51,17 +51,27 @@ public class AdsPlayGamesMetricsTests
 			while (inventory.m_Sets[inventory.m_CurrentSet].setID != Game.Instance.StarterRewardSet) choose.OnRightButtonClick();
 			Engine.Run(0.2f);
 
-			choose.OnPatternClick(0);
-			Engine.Run(0.2f);
+			string code = Game.Instance.m_Settings.GetPatternCurrentPatternCode();
+			Chartboost.TestNoRewardedVideo(true);
+			try
+			{
+				choose.OnPatternClick(0);
+				Engine.Run(0.2f);
+			}
+			finally
+			{
+				Chartboost.TestNoRewardedVideo(false);
+			}
 			Assert.Equal(0, PlayerPrefs.GetInt("Reward", 0));
+			Assert.Contains("no video, closed", host.Output.ToString());
 			for (int videos = 1; videos <= 6; videos++)
 			{
 				Assert.Equal("ChoosePatternScene", host.SceneName);
-				Chartboost.TestAddRewardedVideo();
-				choose.OnPatternClick(0);
+				Program.Click("OnPatternClick", "0");
 				Engine.Run(0.2f);
 				Assert.Equal(videos, PlayerPrefs.GetInt("Reward", 0));
 			}
+			Assert.Equal(code, Game.Instance.m_Settings.GetPatternCurrentPatternCode());
 			choose.OnPatternClick(0);
 			host.WaitFor<ModeScene>();
 			Assert.Empty(Engine.Errors);

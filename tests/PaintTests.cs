@@ -519,6 +519,29 @@ public class PaintTests
 	}
 
 	[Fact]
+	public void GoingToTheBackgroundSavesTheStatusForTheNextStart()
+	{
+		string data;
+		using (GameHost host = new GameHost())
+		{
+			Paint(host, Game.GameMode.Normal);
+			Tap(0);
+			Tap(1);
+			// as the start program's "pause": to the background, and back a frame later
+			Engine.Pause(true);
+			Engine.Step();
+			Engine.Pause(false);
+			data = host.DataPath;
+		}
+		using (GameHost host = new GameHost(data))
+		{
+			Paint(host, Game.GameMode.Normal);
+			Assert.Equal(new[] { true, false, false, false, false, false }, Pattern.m_Pieces.Select(p => p.m_State == Piece.PieceState.Filled));
+			Assert.Equal(1, Game.Instance.m_MissKeeper.GetNumMisses());
+		}
+	}
+
+	[Fact]
 	public void TheStatusFileIsReadBackPieceByPiece()
 	{
 		using (GameHost host = new GameHost())

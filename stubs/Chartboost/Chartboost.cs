@@ -1,7 +1,7 @@
 // Stands in for the Chartboost ad network SDK (ChartboostSDK.Chartboost and its events).
-// It has no ad to show: an interstitial closes at once and a rewarded video closes unwatched.
-// Only a test's own call (TestAddRewardedVideo) gives it a video, which the next
-// showRewardedVideo plays to the end before it closes.
+// An interstitial has no ad and closes at once. A rewarded video is watched to its end: it is
+// printed, then completes and closes. Only a test's own call (TestNoRewardedVideo) makes it have
+// no video, so that it closes unwatched.
 using System;
 using UnityEngine;
 
@@ -13,11 +13,11 @@ namespace ChartboostSDK
 		public static event Action<string, int> didCompleteRewardedVideo;
 		public static event Action<string> didCloseRewardedVideo;
 
-		static int s_RewardedVideos;
+		static bool s_NoRewardedVideo;
 
-		public static void TestAddRewardedVideo()
+		public static void TestNoRewardedVideo(bool none)
 		{
-			s_RewardedVideos++;
+			s_NoRewardedVideo = none;
 		}
 
 		public static void init(string appId, string appSignature)
@@ -33,9 +33,8 @@ namespace ChartboostSDK
 
 		public static void showRewardedVideo(string location)
 		{
-			if (s_RewardedVideos > 0)
+			if (!s_NoRewardedVideo)
 			{
-				s_RewardedVideos--;
 				Engine.Print("chartboost: showRewardedVideo " + location + " -> watched to the end");
 				didCompleteRewardedVideo?.Invoke(location, 1);
 			}

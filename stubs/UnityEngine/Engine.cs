@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop. Not part of Unity's API: the start program and the tests
 // use it to start a scene, step frames and set input. It sends the MonoBehaviour messages (Awake, OnEnable,
-// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit), runs coroutines and loads
+// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit), runs coroutines and loads
 // levels at the end of a frame, keeping the objects marked DontDestroyOnLoad.
 using System;
 using System.Collections;
@@ -69,6 +69,12 @@ namespace UnityEngine
 			Objects.Clear();
 		}
 
+		/// <summary>Sends OnApplicationPause, as the phone's sending the game to the background (true) or back (false) does.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationPause", paused);
+		}
+
 		public static void LoadLevel(int index) { s_PendingLevel = index; }
 		public static void LoadLevel(string name) { LoadLevel(Array.IndexOf(SceneNames, name)); }
 
@@ -135,25 +141,25 @@ namespace UnityEngine
 			for (int i = 0; i < frames && !QuitRequested; i++) Step();
 		}
 
-		internal static MethodInfo FindMessage(Type type, string name)
+		internal static MethodInfo FindMessage(Type type, string name, int arguments = 0)
 		{
 			if (s_Messages.TryGetValue((type, name), out MethodInfo found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
 			{
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
+					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments);
 			}
 			s_Messages[(type, name)] = found;
 			return found;
 		}
 
-		internal static object Send(Object target, string message)
+		internal static object Send(Object target, string message, params object[] arguments)
 		{
-			MethodInfo m = FindMessage(target.GetType(), message);
+			MethodInfo m = FindMessage(target.GetType(), message, arguments.Length);
 			if (m == null) return null;
 			try
 			{
-				return m.Invoke(target, null);
+				return m.Invoke(target, arguments);
 			}
 			catch (TargetInvocationException e)
 			{

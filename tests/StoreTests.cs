@@ -17,18 +17,7 @@ public class StoreTests
 	{
 		using (GameHost host = new GameHost())
 		{
-			host.Serve();
-			StoreScene scene = host.OpenStore();
-			GoogleIAB.TestAnswerPaid(true);
-			try
-			{
-				scene.SetListSelected(0);
-				Engine.Run(1);
-			}
-			finally
-			{
-				GoogleIAB.TestAnswerPaid(false);
-			}
+			host.BuyASet();
 			Assert.Equal(Store.ProductStatus.PurchasedInstalled, Store.m_ProductStatus[0]);
 			Assert.Equal(Store.PurchaseStatus.NOT_PURCHASING, Store.m_PurchaseStatus);
 			Assert.True(Game.Instance.m_PatternInventory.HaveSet("SP3M"));

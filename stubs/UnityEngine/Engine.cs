@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop. Not part of Unity's API: the start program and the tests
 // use it to start a scene, step frames and set input. It sends the MonoBehaviour messages (Awake, OnEnable,
-// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit), runs coroutines and loads
-// levels at the end of a frame, keeping the objects marked DontDestroyOnLoad.
+// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit), runs
+// coroutines and loads levels at the end of a frame, keeping the objects marked DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,7 +69,8 @@ namespace UnityEngine
 			Objects.Clear();
 		}
 
-		/// <summary>Sends OnApplicationPause, as the phone's sending the game to the background (true) or back (false) does.</summary>
+		/// <summary>Sends OnApplicationPause, as the phone does when it sends the game to the background (true)
+		/// and brings it back (false).</summary>
 		public static void Pause(bool paused)
 		{
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationPause", paused);

@@ -42,11 +42,11 @@ public class JalvirioMaterial
     //Constructor
     public JalvirioMaterial(int materialID)
     {
-        // Only the list is new. The property objects in it are the same ones the definition holds,
-        // because SetValue writes through the foreach variable, which compiles only for a class.
+        // The property objects are copied too, so SetValue on this material changes neither the
+        // definition nor any other material made from it.
         m_MaterialID = materialID;
         //copy the list of property descriptors and values
-        m_Properties = new List<JalvirioMaterialProperty>(JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_Properties);
+        m_Properties = JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_Properties.ConvertAll(prop => prop.Copy());
         m_PieceCount = 0;
     }
     public JalvirioMaterial(JalvirioMaterial mat)
@@ -54,7 +54,7 @@ public class JalvirioMaterial
         m_MaterialID = mat.m_MaterialID;
         m_PieceCount = mat.m_PieceCount;
         //copy the list of property descriptors and values
-        m_Properties = new List<JalvirioMaterialProperty>(mat.m_Properties);
+        m_Properties = mat.m_Properties.ConvertAll(prop => prop.Copy());
     }
 
     //getter function sorting through the property list for a specific property and returns the value. if not found, return 0

@@ -90,7 +90,7 @@ public class JalvirioMaterialDefinition
 		
 		// Multi-pass Materials: texturing sandwiched between a background filling and overlaying color
 		
-		m_TheMaterialDefinitions.Add(new JalvirioMaterialDefinition("Solid Fill", eMaterialCategories.NONE_MATERIAL_CATEGORY, "Solid", "SolidFilling", "mat00000Thumb", new List<string>() {"mat00000Diffuse", "mat00001Bump"}, 
+		m_TheMaterialDefinitions.Add(new JalvirioMaterialDefinition("Solid Fill", eMaterialCategories.NONE_MATERIAL_CATEGORY, "Solid", "SolidFilling", "mat00000Thumb", new List<string>() {"mat00000Diffuse", "mat00000Bump"}, 
 			new List<JalvirioMaterialProperty>() {new JalvirioMaterialProperty(JalvirioMaterialProperty.eStandardProperty.Transparency)}, Primitive.ePrimitiveCoverage.WHOLE_PIECE));
 		
 		// All the "Pieces" materials from here through "Skin" share the same four properties in

@@ -93,4 +93,9 @@ public class JalvirioMaterialProperty
 				break;
 		}
 	}
+
+	public JalvirioMaterialProperty Copy()
+	{
+		return (JalvirioMaterialProperty)MemberwiseClone();
+	}
 }

@@ -22,7 +22,7 @@ public class PaintedLayer : Layer
 	//------------------------------------------------------------------
 	public override void Awake()
 	{
-		base.Start();
+		base.Awake();
 		m_LayerName				= "Painted";
 	}
     //------------------------------------------------------------------
@@ -43,6 +43,8 @@ public class PaintedLayer : Layer
             for(int i = 0; i < 16; i++)
             {
                 foreach (Transform child in m_PaintedGO[i].transform) {
+                    Destroy(child.GetComponent<MeshFilter>().sharedMesh);
+                    Destroy(child.GetComponent<Renderer>().sharedMaterial);
                     Destroy(child.gameObject);
                 }
                 Destroy(m_PaintedGO[i]);
@@ -106,6 +108,8 @@ public class PaintedLayer : Layer
 			if ( bDestroyOldObject )	// Destroy all child objects.
 			{
 				foreach (Transform child in go.transform) {
+					Destroy(child.GetComponent<MeshFilter>().sharedMesh);
+					Destroy(child.GetComponent<Renderer>().sharedMaterial);
 					Destroy(child.gameObject);
 				}
 
@@ -132,9 +136,9 @@ public class PaintedLayer : Layer
 
 				foreach ( Mesh mesh in meshes )
 				{
-					// The batch is flushed before it would pass MAX_VERTICES_IN_MESH, so no child
-					// exceeds that vertex count.
-					if ( mCombineVertCount + mesh.vertexCount > MAX_VERTICES_IN_MESH )
+					// The batch is flushed before it would pass MAX_VERTICES_IN_MESH or hold more
+					// than MAX_NUMBER_GAMEOBJECTS meshes, so no child exceeds either.
+					if ( mCombineVertCount + mesh.vertexCount > MAX_VERTICES_IN_MESH || mCombineCount == MAX_NUMBER_GAMEOBJECTS )
 					{
 						CreatePaintedMeshChild( go, i, mCombine, mCombineCount );
 
@@ -176,11 +180,16 @@ public class PaintedLayer : Layer
 		// With mergeSubMeshes true and useMatrices false, the result has one submesh and the
 		// source vertices are used untransformed.
 		mfilter.mesh.CombineMeshes( instances, true, false );
+		// The fill meshes are copied into the combined one, so they go now.
+		for ( int i=0; i < count; i++ )
+			Destroy( combine[i] );
 
 		meshGO.AddComponent<MeshRenderer>();
 		MeshRenderer mr							= (MeshRenderer)meshGO.GetComponent(typeof(MeshRenderer));
-		// Each child gets its own copy of the slot material.
-		mr.GetComponent<Renderer>().material	= new Material( m_MaterialController.m_Materials[slot].GetUnityMaterial() );
+		// Each child gets its own copy of the slot material; the material copied from goes.
+		Material slotMaterial					= m_MaterialController.m_Materials[slot].GetUnityMaterial();
+		mr.GetComponent<Renderer>().material	= new Material( slotMaterial );
+		Destroy( slotMaterial );
      }
     //------------------------------------------------------------------
 	public override void UpdateLayerContents()

@@ -36,6 +36,8 @@ public class FillingLayer : Layer
 				{
 					if( t.name == i.ToString() )
 					{
+						GameObject.Destroy(t.GetComponent<MeshFilter>().sharedMesh);
+						GameObject.Destroy(t.GetComponent<Renderer>().sharedMaterial);
 						GameObject.Destroy(t.gameObject);
 					}
 				}
@@ -78,6 +80,8 @@ public class FillingLayer : Layer
 				break;
 			
 				case Piece.PieceState.Filled:
+				GameObject.Destroy(child.GetComponent<MeshFilter>().sharedMesh);
+				GameObject.Destroy(child.GetComponent<Renderer>().sharedMaterial);
 				GameObject.Destroy(child.gameObject);
 				break;
 			}

@@ -133,6 +133,8 @@ public class Layer : MonoBehaviour
     {
       foreach (Transform child in parentGO.transform)
       {
+        Destroy (child.GetComponent<MeshFilter>().sharedMesh);
+        Destroy (child.GetComponent<Renderer>().sharedMaterial);
         Destroy (child.gameObject);
       }
     }
@@ -225,9 +227,8 @@ public class Layer : MonoBehaviour
       int numIndices = 0;
       int[] indices = null;
 
-      // The switch uses the first primitive's type for every mesh. For any type not listed,
-      // indices stays null.
-      switch (filledPrimitives[0].m_Type)
+      // Each mesh takes its own primitive's type. For any type not listed, indices stays null.
+      switch (primitive.m_Type)
       {
       case Primitive.ePrimitiveType.STRIP_PRIMITIVE:
       case Primitive.ePrimitiveType.TRIANGLE_PRIMITIVE:

@@ -81,6 +81,9 @@ public class LinesLayer : Layer
       }
     }
 
+    if (m_LineMeshes != null)
+      foreach (Mesh mesh in m_LineMeshes)
+        Destroy (mesh);
     m_LineMeshes = new List<Mesh> ();
     for (int mp = 0; mp < m_ManagedPieceList.Count; mp++)
     {
@@ -120,6 +123,7 @@ public class LinesLayer : Layer
     // Delete all children LineSets:
     foreach (Transform child in m_GO.transform)
     {
+      Destroy (child.GetComponent<MeshFilter>().sharedMesh);
       Destroy (child.gameObject);
     }
 
@@ -305,7 +309,7 @@ public class LinesLayer : Layer
 
     vertices [mesh_idx] = vertices [1];
     uvs [mesh_idx] = uvs [1];
-    uv2s [mesh_idx] = uv2s [0];
+    uv2s [mesh_idx] = uv2s [1];
     colors [mesh_idx] = colors [1];
     normals [mesh_idx] = new Vector3 (0,0,-1);
     tangents [mesh_idx] = new Vector4 (1,0,0,0);
@@ -426,7 +430,7 @@ public class LinesLayer : Layer
 
   /// <summary>
   /// Combines only the currently drawn line meshes of the set with an identity transform. A new
-  /// mesh is assigned on every call.
+  /// mesh is assigned on every call, and the old one destroyed.
   /// </summary>
   private void UpdateLineSet (LineSetInfo info)
   {
@@ -450,6 +454,7 @@ public class LinesLayer : Layer
     }
     
     MeshFilter meshFilter = (MeshFilter)info.m_GO.GetComponent (typeof(MeshFilter));
+    Destroy (meshFilter.sharedMesh);
     meshFilter.mesh = new Mesh ();
     meshFilter.mesh.CombineMeshes (combine);
   }

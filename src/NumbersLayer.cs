@@ -14,7 +14,7 @@ public class NumbersLayer : Layer
 	//------------------------------------------------------------------
 	public override void Awake()
 	{
-		base.Start();
+		base.Awake();
 		m_LayerName			= "Numbers";
 		m_bNumbersColorSet 	= false;
 	}
@@ -109,6 +109,7 @@ public class NumbersLayer : Layer
             DestroyImmediate(mc);
         }
 
+		Destroy( m_MF.sharedMesh );
 		m_MF.mesh				= new Mesh();
 		m_MF.mesh.name			= "Numbers";
 		m_MF.mesh.Clear();
@@ -195,8 +196,9 @@ public class NumbersLayer : Layer
 		m_MF.mesh.triangles		= iMeshIDTriangles;
 		m_MF.mesh.Optimize();
 
-		// A new material is created on each rebuild, and UpdateLayerContents sets its values every
-		// frame.
+		// A new material replaces the old one (destroyed) on each rebuild, and UpdateLayerContents
+		// sets its values every frame.
+		Destroy( m_MRRenderer.sharedMaterial );
 		m_MRRenderer.material	= new Material(Shader.Find("Numbers"));
 	}
     //-------------------------------------------------------------------------

@@ -181,6 +181,7 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
+		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Renderer : Component

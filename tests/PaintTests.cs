@@ -81,10 +81,18 @@ public class PaintTests
 		using (GameHost host = new GameHost())
 		{
 			Paint(host, Game.GameMode.Normal);
+			Mesh lines = GameObject.Find("LineSet0").GetComponent<MeshFilter>().mesh;
 			Tap(0);
 			Assert.Equal(5, Pattern.m_PiecesRemaining);
+			// the tap hides the piece's lines, so their set takes a new combined mesh and frees the old
+			Assert.True(lines == null);
+			Transform filling = GameObject.Find("Filling").transform.GetChild(0);
+			Mesh fill = filling.GetComponent<MeshFilter>().mesh;
+			Material fillMaterial = filling.GetComponent<Renderer>().material;
 			Engine.Run(5);
 			Assert.Equal(Piece.PieceState.Filled, P(0).m_State);
+			// the filling object goes once the piece is painted, and its mesh and material with it
+			Assert.True(fill == null && fillMaterial == null);
 			Assert.Equal(Game.Instance.m_PaletteController.GetWorkingPaletteColor(0).m_Color, P(0).m_ActualColor.m_Color);
 			Assert.Single(GameObject.Find("Painted0").transform.Cast<Transform>());
 
@@ -297,12 +305,16 @@ public class PaintTests
 			Engine.Run(1);
 			Assert.InRange(paint.m_FrameNum, 4, 5);
 			int[] styles = new int[4];
+			Mesh lines = GameObject.Find("LineSet0").GetComponent<MeshFilter>().mesh;
 			for (int i = 0; i < 4; i++)
 			{
 				paint.OnHintStyle();
 				styles[i] = Game.Instance.m_Settings.GetPreferencesHintStyle();
 			}
 			Assert.Equal(new[] { 1, 2, 0, 1 }, styles);
+			// a new style makes the line sets again, and the old sets' meshes go with them
+			Engine.Step();
+			Assert.True(lines == null);
 			host.Quit();
 			data = host.DataPath;
 		}
@@ -326,6 +338,9 @@ public class PaintTests
 			Engine.Run(1);
 			Assert.All(Pattern.m_Pieces, p => Assert.Equal(Piece.PieceState.Filled, p.m_State));
 			Assert.Equal(0, Pattern.m_PiecesRemaining);
+			Transform painted = GameObject.Find("Painted0").transform.GetChild(0);
+			Mesh combined = painted.GetComponent<MeshFilter>().mesh;
+			Material material = painted.GetComponent<Renderer>().material;
 
 			paint.OnRestart();
 			question.OnYes();
@@ -333,8 +348,83 @@ public class PaintTests
 			Assert.All(Pattern.m_Pieces, p => Assert.Equal(Piece.PieceState.Unfilled, p.m_State));
 			Assert.Equal(0, Game.Instance.m_MissKeeper.GetNumMisses());
 			Assert.Equal(0, GameObject.Find("Painted0").transform.childCount);
+			// the painted objects go with their combined mesh and their own material
+			Assert.True(combined == null && material == null);
 			Assert.All(File.ReadAllBytes(PatternFile(host, ".sta")).Where((b, i) => i % 9 == 0), b => Assert.Equal(0, b));
 			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void ManySmallPiecesAreCombinedInBatchesAndReplacedFillMeshesAreFreed()
+	{
+		using (GameHost host = new GameHost())
+		{
+			Paint(host, Game.GameMode.Normal);
+			// 501 filled triangles: few vertices, but more meshes than one combined child takes
+			PaintedLayer layer = (PaintedLayer)Pattern.m_PatternLayers.m_Layers[5];
+			layer.m_Pieces = Enumerable.Range(0, 501).Select(i =>
+			{
+				Piece piece = ScriptableObject.CreateInstance<Piece>();
+				piece.m_State = Piece.PieceState.Filled;
+				piece.m_ActualColor = P(0).m_ActualColor;
+				Primitive triangle = new Primitive();
+				triangle.m_Vertices.AddRange(new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(0, 10, 0) });
+				triangle.m_UVs.AddRange(new[] { Vector2.zero, Vector2.zero, Vector2.zero });
+				triangle.m_Indices.AddRange(new[] { 0, 1, 2 });
+				piece.m_RegionPrimitiveSet.m_Primitives.Add(triangle);
+				return piece;
+			}).ToList();
+			layer.CreateMesh();
+			Transform painted = GameObject.Find("Painted0").transform;
+			Assert.Equal(2, painted.childCount);
+			Assert.Equal(3 * 501, painted.Cast<Transform>().Sum(t => t.GetComponent<MeshFilter>().mesh.vertexCount));
+
+			// filled meshes added again in place of the old ones free the old mesh and material
+			GameObject holder = new GameObject("Holder");
+			Layer.AddFilledMeshToGameObject(P(0), holder, false, "0");
+			Transform first = holder.transform.GetChild(0);
+			Mesh mesh = first.GetComponent<MeshFilter>().mesh;
+			Material material = first.GetComponent<Renderer>().material;
+			Layer.AddFilledMeshToGameObject(P(0), holder, true, "0");
+			Engine.Step();
+			Assert.Equal(1, holder.transform.childCount);
+			Assert.True(mesh == null && material == null);
+		}
+	}
+
+	[Fact]
+	public void MaterialsKeepTheirOwnValuesAndNumberGlyphsTheirOwnSlices()
+	{
+		// two materials of one definition (1, Light Wood: Scale starts at 50), and a backup
+		JalvirioMaterial first = new JalvirioMaterial(1), second = new JalvirioMaterial(1);
+		first.SetValue("Scale", 80);
+		Assert.Equal(new[] { 80, 50, 50 }, new[] { first.GetValue("Scale"), second.GetValue("Scale"), new JalvirioMaterial(1).GetValue("Scale") });
+		MaterialController slots = new MaterialController();
+		slots.Initialize();
+		slots.BackupMaterials();
+		slots.m_Materials[1].SetValue("Scale", 80);
+		slots.RestoreMaterials();
+		Assert.Equal(50, slots.m_Materials[1].GetValue("Scale"));
+
+		using (GameHost host = new GameHost())
+		{
+			host.WaitFor<HomeScene>();
+			Numbers numbers = Game.Instance.m_Numbers;
+			// Hebrew 90 (tens glyph 9) and 100 (hundreds glyph 1): each glyph a slice inside the strip
+			Game.Instance.m_Settings.SetNumbersPatternSystem((int)eNumberSystem.HEBREW_NUMBER_SYSTEM);
+			foreach (int id in new[] { 90, 100 })
+			{
+				numbers.GenerateGlyphs(Numbers.eNumberDisplay.Pattern_Number_Display, id);
+				Assert.All(numbers.GetGlyphList(), g => Assert.True(g.dx > 0 && g.x + g.dx <= 1, id + ": " + g.x + " " + g.dx));
+				Assert.InRange(numbers.GetGlyphsWidth(), 0, 1);
+			}
+			// Korean 150 is the hundreds marker alone, then 5 tens, as the hundreds of 1150 are
+			Game.Instance.m_Settings.SetNumbersPatternSystem((int)eNumberSystem.KOREAN_NUMBER_SYSTEM);
+			numbers.GenerateGlyphs(Numbers.eNumberDisplay.Pattern_Number_Display, 1150);
+			Numbers.NumberGlyph[] thousand = numbers.GetGlyphList().ToArray();
+			numbers.GenerateGlyphs(Numbers.eNumberDisplay.Pattern_Number_Display, 150);
+			Assert.Equal(thousand.Skip(2), numbers.GetGlyphList());
 		}
 	}
 

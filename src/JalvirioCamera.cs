@@ -51,6 +51,7 @@ public class JalvirioCamera : MonoBehaviour
 		m_InitialOrthoSize = m_BackupInitialOrthoSize;
 		m_CameraCenterGO.transform.position = m_BackupGOPosition;
 		m_CameraOrthoSizeGO.transform.position = m_BackupGOSize;
+		m_OrthoSize = m_BackupGOSize.z;
 	}
 
 	public float GetOrthoSize()
@@ -109,7 +110,8 @@ public class JalvirioCamera : MonoBehaviour
 
 	private void UpdateAllowableCenterRect()
 	{
-		float scaleFactor = 1.0f / GetScaleFactor();
+		// The target size, as an animated zoom has only just begun when this runs.
+		float scaleFactor = 1.0f / GetTargetScaleFactor();
 		// Pan bounds widen as you zoom in; at 2x each axis allows content size times 1.25.
 		float graceX = scaleFactor * 0.5f + 1.0f;
 		float graceY = scaleFactor * 0.5f + 1.0f;

@@ -80,7 +80,9 @@ public class PaintSceneInput : MonoBehaviour
 				return false;
 			if( Input.GetMouseButtonUp( 2 ) )
 				return false;
-			m_WaitForInputToClear = false;
+			// A finger or button still down (the one left after a pinch) has its release ahead.
+			if( !Input.GetMouseButton( 0 ) && !Input.GetMouseButton( 2 ) )
+				m_WaitForInputToClear = false;
 		}
 
 		if( Game.Instance.m_Settings == null || Pattern.Instance == null )
@@ -251,8 +253,9 @@ public class PaintSceneInput : MonoBehaviour
 	{
 		if( Input.GetMouseButton( 0 ) || Input.GetMouseButton( 2 ) ) // 2 == middle mouse button
 		{
-			m_Gliding = true;
-			// Outside the painting rect a held button still sets gliding but never starts a drag.
+			// A press stops a glide still running, so a new drag does not move the camera with it.
+			m_Gliding = false;
+			// Outside the painting rect a held button still stops gliding but never starts a drag.
 			if( !Game.Instance.m_PaintScene.m_PaintingRect.Contains( Input.mousePosition ) )
 				return true;
 
@@ -409,7 +412,8 @@ public class PaintSceneInput : MonoBehaviour
 			
 			distance = curMousePos - newMousePos;
 			dTime = newDragTime - curDragTime;
-			velocity = distance.magnitude / dTime;
+			// The first pass runs in the frame the drag starts, with no time passed.
+			velocity = dTime > 0.0f ? distance.magnitude / dTime : 0.0f;
 			velocities.Enqueue( velocity );
 			velocities.Dequeue();
 			

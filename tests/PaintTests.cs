@@ -367,6 +367,48 @@ public class PaintTests
 			Engine.Step();
 			Assert.Equal(size, camera.orthographicSize);
 			Assert.Equal(Vector3.zero, new Vector3(camera.transform.position.x, camera.transform.position.y, 0));
+
+			// a pinch that ends one finger first: the finger left lifts a frame later and is no tap
+			Input.mousePosition = new Vector3(Over[0].x, Over[0].y, 0);
+			Input.SetMouseButton(0, true);
+			foreach (Touch[] touches in new[] {
+				new[] { new Touch { position = Over[0], phase = TouchPhase.Began }, new Touch { position = Over[3], phase = TouchPhase.Began } },
+				new[] { new Touch { position = Over[0], phase = TouchPhase.Stationary }, new Touch { position = Over[3], phase = TouchPhase.Ended } },
+				new[] { new Touch { position = Over[0], phase = TouchPhase.Stationary } } })
+			{
+				Input.touches = touches;
+				Engine.Step();
+			}
+			Input.touches = new Touch[0];
+			Input.SetMouseButton(0, false);
+			Engine.Run(0.5f);
+			Assert.Equal(Piece.PieceState.Unfilled, P(0).m_State);
+			Assert.Equal(0, Game.Instance.m_MissKeeper.GetNumMisses());
+
+			// a quick flick, released three frames after the drag starts, glides on
+			Input.mousePosition = new Vector3(512, 400, 0);
+			Input.SetMouseButton(0, true);
+			Engine.Step();
+			for (int i = 1; i <= 3; i++)
+			{
+				Input.mousePosition = new Vector3(512 - 40 * i, 400, 0);
+				Engine.Step();
+			}
+			Input.SetMouseButton(0, false);
+			Engine.Step();
+			x = camera.transform.position.x;
+			Engine.Run(0.5f);
+			Assert.True(camera.transform.position.x > x);
+
+			// a zoom after a restored view takes its ratio from the restored size
+			view.Backup();
+			Input.mousePosition = new Vector3(512, 384, 0);
+			Host.Scroll(1);
+			Engine.Run(0.5f);
+			view.Restore();
+			Host.Scroll(1);
+			Engine.Run(0.5f);
+			Assert.Equal(1.1f, view.GetScaleFactor(), 3);
 			Assert.Empty(Engine.Errors);
 		}
 	}

@@ -100,6 +100,8 @@ public class JalvirioDialog : JalvirioPanel
 	
 	public void SetTitle(string text)
 	{
+		SetGameObjects();
+		
 		foreach (GameObject dialogGO in m_Dialogs)
 		{
 			foreach(Transform tf in dialogGO.transform)

@@ -71,6 +71,8 @@ public class MenuTests
 			Click("OnReset", 3);
 			Assert.Equal("ModeScene", host.SceneName);
 			Assert.Contains("locked: OnMode 3\nlocked: OnReset 3\n", host.Output.ToString());
+			// the dialog's title can be set before it is first opened
+			host.Scene<YesNoDialog>().SetTitle("PAINT_OKTORESTART");
 			Click("OnMode", 0);
 			Assert.Equal("PaintScene", host.SceneName);
 

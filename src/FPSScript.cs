@@ -14,6 +14,9 @@ public class FPSScript : MonoBehaviour {
 	
 	void Update()
 	{
+		// No time passes while the game is paused (time scale zero), so there is no frame rate to add.
+		if( Time.deltaTime <= 0.0f )
+			return;
 		timeleft -= Time.deltaTime;
 		// Adds instant frame rate scaled by timeScale; for example deltaTime 0.02 at timeScale 1
 		// adds 50.

@@ -77,7 +77,7 @@ public class JalvirioScene : JalvirioPanel
 		//search for it and return when found
 		foreach(var gameObject in m_GameObjects)
 		{
-			if (gameObject.name == name)
+			if (gameObject && gameObject.name == name)
 			{
 				return gameObject;
 			}
@@ -93,7 +93,7 @@ public class JalvirioScene : JalvirioPanel
 		
 		foreach(var gameObject in m_GameObjects)
 		{
-			// Skips entries destroyed since the snapshot; the other lookups lack this check.
+			// Skips entries destroyed since the snapshot, as the other lookups do.
 			if (gameObject && gameObject.name == name)
 			{
 				gameObjects.Add(gameObject);
@@ -114,7 +114,7 @@ public class JalvirioScene : JalvirioPanel
 		
 		foreach(var gameObject in m_GameObjects)
 		{
-			if (gameObject.name == name)
+			if (gameObject && gameObject.name == name)
 			{
 				if (gameObject.activeInHierarchy)
 				{

@@ -269,8 +269,10 @@ public class OptionsScene : JalvirioScene {
         // Music on/off and volume can change on reset, so the audio is refreshed before the
         // widgets are redrawn.
         m_AudioController.UpdateBackgroundMusic();//set background music based on settings
+        m_AudioController.UpdateBackgroundMusicVolume();
         // Called directly rather than via SetUpdate so the widgets match the restored values in
-        // the same frame.
+        // the same frame. The flag is cleared as SetUpdate does, so the widgets' handlers stay silent.
+        m_bUIUpdated = false;
         UpdateUI();
 
     }

@@ -320,6 +320,9 @@ public class StoreScene : JalvirioScene
 				newListItem.setLeaderboardImage.enabled = m_Store.GetSetContainsLeaderboard(i);
 				newListItem.setDifficultyImage.sprite =  Resources.Load<Sprite>("Shared/" + ChoosePatternScene.GetDifficultyName(m_Store.GetSetAvgNumPieces(i)));
 				newListItem.setNumberPiecesText.text = m_Store.GetSetAvgNumPieces(i).ToString() + " " + m_LanguageController.GetString("STORE_PIECES");
+				// Frees the sprite an earlier refill made on a product image; the prefab's own is left.
+				if (newListItem.setThumbnailImage.sprite != null && m_Store.m_ProductImagesLarge.Contains(newListItem.setThumbnailImage.sprite.texture))
+					Destroy(newListItem.setThumbnailImage.sprite);
 				newListItem.setThumbnailImage.sprite = Sprite.Create(m_Store.m_ProductImagesLarge[i], new Rect(0, 0, m_Store.m_ProductImagesLarge[i].width, m_Store.m_ProductImagesLarge[i].height), new Vector2(0, 0));
 				newListItem.setCheckboxImage.enabled = (m_Store.m_ProductStatus[i] == Store.ProductStatus.PurchasedInstalled);
 				newListItem.setPriceText.text = m_Store.m_ProductPrices[i];

@@ -112,10 +112,10 @@ public class PatternImage
                 if (m_PixelMap[y][x] == 65535)
                 {
                     Game.Log ( "CreatePixelMap..Warning...Unassigned Pixel" );
-                    // Every distance d up to 9 is tried and a later hit overwrites an earlier one,
-                    // so the fill comes from the farthest neighbour found, not the nearest. At d =
-                    // 0 the pixel itself is still unassigned, so nothing matches.
-                    for (int d=0;d<10;++d)
+                    // Distances d up to 9 are tried until one gives a hit, so the fill comes from
+                    // the nearest neighbour found. At d = 0 the pixel itself is still unassigned,
+                    // so nothing matches.
+                    for (int d=0;d<10 && m_PixelMap[y][x] == 65535;++d)
                     {
                         if (x+d < m_ImageWidth && m_PixelMap[y][x+d] != 65535)
                         {
@@ -235,9 +235,7 @@ public class PatternImage
             t = 2;
             if (x==0)
             {
-                // At the left edge this points at index 0, the image's first pixel, rather than j.
-                // This differs from the y edge, which uses j.
-                p1 = 0;
+                p1 = j;
                 t=1;
             }
             else

@@ -507,8 +507,8 @@ public class PatternInventory : MonoBehaviour
                         if (line == "NumPieces")
                         {
                             // Int32.Parse and float.Parse throw on a missing or malformed value,
-                            // which aborts the whole inventory build. float.Parse uses the current
-                            // culture's decimal separator.
+                            // which aborts the whole inventory build. The percents are written with
+                            // a dot, so float.Parse reads them in the invariant culture.
                             pat.numPieces = Int32.Parse(ReadLine(reader));
                         }
 
@@ -524,22 +524,22 @@ public class PatternInventory : MonoBehaviour
 
                         if (line == "xMinPercent")
                         {
-                            pat.xMinPercent = float.Parse(ReadLine(reader));
+                            pat.xMinPercent = float.Parse(ReadLine(reader), System.Globalization.CultureInfo.InvariantCulture);
                         }
 
                         if (line == "xMaxPercent")
                         {
-                            pat.xMaxPercent = float.Parse(ReadLine(reader));
+                            pat.xMaxPercent = float.Parse(ReadLine(reader), System.Globalization.CultureInfo.InvariantCulture);
                         }
 
                         if (line == "yMinPercent")
                         {
-                            pat.yMinPercent = float.Parse(ReadLine(reader));
+                            pat.yMinPercent = float.Parse(ReadLine(reader), System.Globalization.CultureInfo.InvariantCulture);
                         }
 
                         if (line == "yMaxPercent")
                         {
-                            pat.yMaxPercent = float.Parse(ReadLine(reader));
+                            pat.yMaxPercent = float.Parse(ReadLine(reader), System.Globalization.CultureInfo.InvariantCulture);
                         }
    
 						if(
@@ -628,24 +628,22 @@ public class PatternInventory : MonoBehaviour
 
             }
 
-            // The average is overwritten on the next line, so every set reports 0.25 whatever its
-            // patterns' progress. With no patterns, numPatterns is 0 and this line divides by
-            // zero.
-            item.progress = (progress / (numPatterns));
-			item.progress = .25f;
+            // The set's progress is the average of its patterns' progress; a set with no patterns
+            // has none.
+            item.progress = numPatterns > 0 ? (progress / (numPatterns)) : 0;
 
-            if (item.setID == Game.Instance.StarterSet)
-            {
-                // This is the set's position before the final sort, as explained below.
-                m_StarterSetID = m_Sets.Count;
-            }
-     
             m_Sets.Add(item);
             
         }
 
         // after loading, sort the set
         m_Sets = m_Sets.OrderBy(x => x.Alltitle[m_LanguageController.m_LanguageIDs[0]]).ToList();
+
+        // The starter set's position is taken after the sort, so it names the same set in m_Sets.
+        if (m_Sets.Exists(x => x.setID == Game.Instance.StarterSet))
+        {
+            m_StarterSetID = m_Sets.FindIndex(x => x.setID == Game.Instance.StarterSet);
+        }
 
      }
 
@@ -768,6 +766,8 @@ public class PatternInventory : MonoBehaviour
         Game.Log("PatternInventory.ReLoadPatterns");
 
         m_FinishedLoading = false;
+        m_FinishedLoadingSets = false;
+        m_FinishedLoadingPatterns = false;
         CreatePatternInventory();
 
         Game.Log("PatternInventory.ReLoadPatterns LoadThumbnails");
@@ -805,9 +805,7 @@ public class PatternInventory : MonoBehaviour
     private static int CompareListByDifficulty(SetInfo set1, SetInfo set2)
 	{
 		
-		// This never returns 0. With equal piece counts, the result depends on argument order, and
-		// List.Sort may then produce an unstable order.
-		return set1.averageNumPieces < set2.averageNumPieces ? -1 : 1;
+		return set1.averageNumPieces.CompareTo(set2.averageNumPieces);
 	}
 
     public void SortSets(ePatternSetSorting sortBy)
@@ -1027,15 +1025,15 @@ public class PatternInventory : MonoBehaviour
         }
 
 
-        if (pat.highresTexture == null)
+        // Without a high-res image file, its path is the thumbnail's, which is already loaded.
+        if (pat.jalvirioHighResPath == pat.jalvirioThumbPath)
         {
             Game.Log("PatternInventory.LoadCurrentPatternImage setting image texture to thumbnail");
             m_CurrentPatternImageTexture = pat.thumbnailTexture;
         }
         else
         {
-            // This prefixes a Texture2D's string form, not a file path.
-            string fullFilename = "file:///" + pat.highresTexture;
+            string fullFilename = "file:///" + pat.jalvirioHighResPath;
             string filename = fullFilename;
 
             Game.Log("PatternInventory.LoadCurrentPatternImage fullFilename=" + fullFilename);

@@ -60,21 +60,21 @@ public class PatternLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// A pattern that is already current, or one the inventory does not know, yields true, but the
-    /// coroutine still runs on to the code below.
+    /// A pattern that is already current, or one the inventory does not know, ends the coroutine
+    /// here and leaves the pieces as they are.
     /// </summary>
     public IEnumerator LoadPattern(string patternID)
     {
         if (patternID == m_Pattern.m_PatternID)
         {
-            yield return true;
+            yield break;
         }
 
         m_Pattern.m_PatternLoaded = false;
         PatternInventory.PatternInfo pi;
         if (!Game.Instance.m_PatternInventory.GetPatternInfoFromPatternID(patternID, out pi))
         {
-            yield return true;
+            yield break;
         }
         Game.Instance.m_PatternInventory.SetSetIDFromPatternID(patternID);
 
@@ -131,7 +131,9 @@ public class PatternLoader : MonoBehaviour
             int numColors = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
 
             // Curve patterns store Bezier control points; raster-curvature patterns store plain
-            // points instead, and edges refer to whichever of the two was read.
+            // points instead, and edges refer to whichever of the two was read. Each raster point
+            // also becomes a curve whose four control points are that point, so BuildPieces joins
+            // the points with straight lines.
             if (m_Curvature != JALVIRIO_RASTERCURVATURE)
             {
                 m_Curves = new JalvirioCurve[m_NumCurves];
@@ -187,10 +189,13 @@ public class PatternLoader : MonoBehaviour
                 }
             } else {
                 m_Points = new JalvirioPoint[m_NumPoints];
+                m_Curves = new JalvirioCurve[m_NumPoints];
                 for (int i = 0; i < m_NumPoints; ++i)
                 {
                     m_Points[i].x = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
                     m_Points[i].y = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
+                    m_Curves[i].m_Curve0 = m_Curves[i].m_Curve1 = m_Curves[i].m_Curve2 = m_Curves[i].m_Curve3 = m_Points[i];
+                    m_Curves[i].m_NumSegments = 1;
                 }
             }
 
@@ -206,8 +211,8 @@ public class PatternLoader : MonoBehaviour
                 } else {
                     m_Edges[e].m_StartPointID = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
                     m_Edges[e].m_FinishPointID = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
-                    m_Edges[e].m_StartCurveID = 0;
-                    m_Edges[e].m_FinishCurveID = 0;
+                    m_Edges[e].m_StartCurveID = m_Edges[e].m_StartPointID;
+                    m_Edges[e].m_FinishCurveID = m_Edges[e].m_FinishPointID;
                 }
             }
 

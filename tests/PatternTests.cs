@@ -7,7 +7,9 @@ using Xunit;
 /// Pattern loading and hit-testing, run as the paint scene runs them, on the hand-made set in
 /// data/TEST. TEST001 is a raw file (file units 0..1000, 16 pattern units each) clipped at 75% of
 /// the width, so pattern x = 16u - 6000 and y = 16u - 8000. TEST002 has the same raw file and a
-/// .segt of three pieces, which is the one to load.
+/// .segt of three pieces, which is the one to load. TEST003 is a raw file of raster curvature
+/// (plain points, unclipped, so x = 16u - 8000): the squares 100..500 (forward) and 600..900
+/// (its path backward), with a 128 x 96 high-res image TEST003.png.
 /// </summary>
 public class PatternTests
 {
@@ -100,6 +102,61 @@ public class PatternTests
 			Assert.Equal(Primitive.ePrimitiveType.TRIANGLE_PRIMITIVE, strip.m_Type);
 			Assert.Equal(6, strip.m_Indices.Count);
 			Assert.Equal(pattern.m_Pieces[1], PieceAt(3000, -4000));
+		}
+	}
+
+	[Fact]
+	public void RasterFileJoinsItsPointsAndTheHighResImageIsLoaded()
+	{
+		using (Load("TEST003"))
+		{
+			Pattern pattern = Pattern.Instance;
+			Assert.Equal(2, pattern.m_NumPieces);
+			Assert.Equal(new float[] { 6400 * 6400, 4800 * 4800 }, pattern.m_Pieces.ConvertAll(p => p.m_Area).ToArray());
+			Assert.Equal(new int[] { 4, 4 }, pattern.m_Pieces.ConvertAll(p => p.m_Loops[0].m_Vertices.Length).ToArray());
+			Assert.Equal(new Vector3(1600, 1600, 0), pattern.m_Pieces[1].m_MinPoint);
+			Assert.Equal(new Vector3(4000, 4000, 0), pattern.m_Pieces[1].m_IDPoint);
+			Assert.Equal(pattern.m_Pieces[0], PieceAt(-3200, -3200));
+			Texture2D image = Game.Instance.m_PatternInventory.m_CurrentPatternImageTexture;
+			Assert.Equal(128, image.width);
+			Assert.Equal(96, image.height);
+		}
+	}
+
+	[Fact]
+	public void LoadingTheLoadedOrAnUnknownPatternKeepsThePieces()
+	{
+		using (GameHost host = Load("TEST001"))
+		{
+			Pattern pattern = Pattern.Instance;
+			var pieces = pattern.m_Pieces;
+			foreach (string patternID in new[] { "TEST001", "NOSUCH001" })
+			{
+				pattern.StartCoroutine(pattern.LoadPattern(patternID));
+				for (int i = 0; i < 300 && !pattern.m_PatternLoaded; ++i)
+				{
+					Engine.Step();
+				}
+				Assert.Empty(Engine.Errors);
+				Assert.True(pattern.m_PatternLoaded);
+				Assert.Same(pieces, pattern.m_Pieces);
+				Assert.Equal("TEST001", pattern.m_PatternID);
+			}
+		}
+	}
+
+	[Fact]
+	public void LeftColumnGradientIsTakenAtThePixelItself()
+	{
+		using (Load("TEST001"))
+		{
+			PatternImage image = Pattern.Instance.m_PatternImage;
+			image.m_Texture.SetPixel(0, 0, Color.white);
+			image.m_Texture.SetPixel(0, 1, Color.black);
+			image.m_Texture.SetPixel(1, 1, Color.black);
+			image.CreateGradient();
+			// Row 1 starts at index m_ImageWidth; its first two pixels are equal.
+			Assert.Equal(0, image.m_XGradient[image.m_ImageWidth]);
 		}
 	}
 

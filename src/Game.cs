@@ -339,9 +339,15 @@ public class Game : MonoBehaviour
     
     public void OnDestroy()
     {
-        // Settings are saved only when this object is destroyed, so changes made during a run are
-        // not written until then.
         WriteSettings();
+    }
+
+    // A phone can end a game in the background without destroying it, so settings are also saved
+    // when the game is sent there.
+    public void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+            WriteSettings();
     }
      public void SetProgramLockedState(ProgramLockedState state)
      {

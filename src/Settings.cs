@@ -659,7 +659,8 @@ public class Settings
 					if (m_Settings[i].GetName() == line)
 					{
 						bFound = true;
-						// An entry whose read flag is off is not assigned from the file.
+						// An entry whose read flag is off is not assigned from the file, but its
+						// value line is still read and dropped to keep the name/value pairs.
 						if (m_Settings[i].GetReadFlag() == true)
 						{
 							switch (m_Settings[i].m_Type)
@@ -697,6 +698,10 @@ public class Settings
 									m_Settings[i].SetsValue(sr.ReadLine());
 									break;
 							}
+						}
+						else
+						{
+							sr.ReadLine();
 						}
 						break;
 					}
@@ -1170,7 +1175,7 @@ public class Settings
 	public void		SetPreferencesHintPickToleranceDistance(int distance) { m_Settings[PREFERENCES_HINT_PICK_TOLERANCE_DISTANCE].SetiValue(distance); }
 
     //---------------------------------------------------------------
-	public void		SetPreferencesFillAllNumberedPieces(bool bFill) { m_Settings[PREFERENCES_FILL_ALL_NUMBERED_PIECES].SetbValue(bFill); }
+	public void		SetPreferencesFillAllNumberedPieces(bool bFill) { m_Settings[PREFERENCES_FILL_ALL_NUMBERED_PIECES].SetiValue(bFill ? 1 : 0); }
 
     //---------------------------------------------------------------
 	public void		SetPreferencesPickingTolerance(int pickingTolerance) { m_Settings[PREFERENCES_PICKING_TOLERANCE].SetiValue(pickingTolerance); }
@@ -1221,7 +1226,7 @@ public class Settings
 	public int		GetPreferencesHintPickToleranceDistance() { return m_Settings[PREFERENCES_HINT_PICK_TOLERANCE_DISTANCE].GetiValue(); }
 
     //---------------------------------------------------------------
-	public bool		GetPreferencesFillAllNumberedPieces() { return m_Settings[PREFERENCES_FILL_ALL_NUMBERED_PIECES].GetbValue(); }
+	public bool		GetPreferencesFillAllNumberedPieces() { return m_Settings[PREFERENCES_FILL_ALL_NUMBERED_PIECES].GetiValue() != 0; }
 
     //---------------------------------------------------------------
 	public int		GetPreferencesPickingTolerance() { return m_Settings[PREFERENCES_PICKING_TOLERANCE].GetiValue(); }
@@ -1264,7 +1269,7 @@ public class Settings
 	public void		SetMaterialsHighlight(bool bHighlight) { m_Settings[MATERIALS_HIGHLIGHT].SetbValue(bHighlight); }
 
 	//---------------------------------------------------------------	
-	public void		SetMaterialsHighlightColor(int color) { m_Settings[MATERIALS_HIGHLIGHT_COLOR].SetiValue(color); }
+	public void		SetMaterialsHighlightColor(int color) { m_Settings[MATERIALS_HIGHLIGHT_COLOR].SetuValue((uint)color); }
 	
 
     //---------------------------------------------------------------
@@ -1283,7 +1288,7 @@ public class Settings
 	public bool		GetMaterialsHighlight() { return m_Settings[MATERIALS_HIGHLIGHT].GetbValue(); }
 
 	//---------------------------------------------------------------
-	public int		GetMaterialsHighlightColor() { return m_Settings[MATERIALS_HIGHLIGHT_COLOR].GetiValue(); }
+	public int		GetMaterialsHighlightColor() { return (int)m_Settings[MATERIALS_HIGHLIGHT_COLOR].GetuValue(); }
 
 	//---------------------------------------------------------------
 	// FILL SETTINGS ACCESSOR FUNCTIONS.

@@ -299,24 +299,45 @@ public class MenuTests
 		}
 	}
 
+	/// <summary>Past a name no setting has, and past one whose setting is not read (Materials Highlight);
+	/// each setting keeps the value of its own type.</summary>
 	[Fact]
-	public void SettingsAreReadBackPastAnUnknownSetting()
+	public void SettingsAreReadBackPastAnUnknownOrUnreadSetting()
 	{
 		string data;
 		using (GameHost host = StartAtHome())
 		{
 			Game.Instance.m_Settings.SetPreferencesSoundFxVolume(35);
 			Game.Instance.m_Settings.SetProgramGameMode(5);
+			Game.Instance.m_Settings.SetPreferencesFillAllNumberedPieces(true);
 			Game.Instance.WriteSettings();
 			data = host.DataPath;
 		}
 		string file = Path.Combine(data, "settings.txt");
-		File.WriteAllText(file, File.ReadAllText(file).Replace("Game Mode", "No Such Setting\n7\nGame Mode"));
+		File.WriteAllText(file, File.ReadAllText(file).Replace("Game Mode", "No Such Setting\n7\nMaterials Highlight\nTrue\nGame Mode"));
 		using (GameHost host = StartAtHome(data))
 		{
 			Assert.Equal(5, Game.Instance.m_Settings.GetProgramGameMode());
 			Assert.Equal(35, Game.Instance.m_Settings.GetPreferencesSoundFxVolume());
 			Assert.Equal(0.35f, Game.Instance.m_AudioController.m_SoundFxAudioPlayer.volume, 3);
+			Assert.True(Game.Instance.m_Settings.GetPreferencesFillAllNumberedPieces());
+			Assert.False(Game.Instance.m_Settings.GetMaterialsHighlight());
+			Assert.Equal(unchecked((int)0xFFFFFF00), Game.Instance.m_Settings.GetMaterialsHighlightColor());
+		}
+	}
+
+	[Fact]
+	public void SettingsAreWrittenWhenTheGameGoesToTheBackground()
+	{
+		using (GameHost host = StartAtHome())
+		{
+			Click("OnContinuePatternButton");
+			Engine.Run(2);
+			Click("PaintScene.OnHintStyle");
+			Assert.Equal("0", Setting(host, "Preferences Hint Style"));
+			Engine.Pause(true);
+			Assert.Equal("1", Setting(host, "Preferences Hint Style"));
+			Engine.Pause(false);
 		}
 	}
 

@@ -138,9 +138,8 @@ public class LanguageController
                 }
                 else
                 {
-                    // Only the text between the first and second '=' becomes the value; anything
-                    // after a second '=' is dropped.
-                    String[] parts = line.Trim().Split('=');
+                    // The text after the first '=' becomes the value, further '=' signs included.
+                    String[] parts = line.Trim().Split(new char[] { '=' }, 2);
                     
                     if (parts.Length > 1)
                     {

@@ -274,7 +274,7 @@ public class Palette
 
 		/// <summary>
 		/// Scales every area so the largest becomes 1. Example: areas 2, 5 and 10 give 0.2, 0.5 and
-		/// 1. If all areas are 0, max stays 0 and the float division yields NaN.
+		/// 1. If all areas are 0, every normalized area is 0.
 		/// </summary>
 		public void NormalizePatternArea()
 		{
@@ -286,7 +286,7 @@ public class Palette
 			for(int i=0; i<m_Colors.Count; i++)
 				{
 					SColorStructure colorStructure = m_Colors[ (int) i ];
-					colorStructure.normalizedPatternArea = m_Colors[i].patternArea / max;	
+					colorStructure.normalizedPatternArea = max > 0f ? m_Colors[i].patternArea / max : 0f;	
 					m_Colors[ (int) i ] = colorStructure;
 				}		
 		}
@@ -295,7 +295,7 @@ public class Palette
 		public void CreatePaletteSwatch()
 		{
 			m_PaletteSwatch = new Texture2D(100, 20);
-			for (int x = 0; x < m_PaletteSwatch.width; x++)
+			for (int x = 0; x < m_PaletteSwatch.width && m_Colors.Count > 0; x++)
 				for (int y = 0; y < m_PaletteSwatch.height; y++)
 					{
 						int colorID = (int) ((float) m_Colors.Count * x / m_PaletteSwatch.width);

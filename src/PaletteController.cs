@@ -108,13 +108,13 @@ public class PaletteController
 				// added at full and at 0.8 saturation.
 				color.color.SetHSVScientific( (float) i * 180.0f / 16f, 1f, 1f );
 				color.originalSortOrderPaletteID = palette.m_Colors.Count;
-				color.colorName = "Color " + ( color.originalSortOrderPaletteID + 1 + 1 );
+				color.colorName = "Color " + ( color.originalSortOrderPaletteID + 1 );
 				palette.m_Colors.Add( color );
 
 				color.color = new JalvirioColor();
 				color.color.SetHSVScientific( (float) i * 180f / 16f, 0.8f, 1f );
 				color.originalSortOrderPaletteID = palette.m_Colors.Count;
-				color.colorName = "Color " + ( color.originalSortOrderPaletteID + 1 + 1 );
+				color.colorName = "Color " + ( color.originalSortOrderPaletteID + 1 );
 				palette.m_Colors.Add( color );
 			}
 

@@ -37,14 +37,14 @@ public class Bezier
     // Samples the curve at npts + 1 evenly spaced points and returns the number of points.
     public static int DrawBezierCurve(int degree, int npts, UnityEngine.Vector2[] bezCurve, out UnityEngine.Vector2[] dResult)
     {
-        int randomCurveLength = npts + 1;
-        dResult = new UnityEngine.Vector2[randomCurveLength];
+        int numPoints = npts + 1;
+        dResult = new UnityEngine.Vector2[numPoints];
         for (int i = 0; i <= npts; i++)
         {
             // npts of zero makes t a division by zero.
             dResult[i] = Bezier.BezierII(degree, bezCurve, (float)(i * 1.0 / npts));
         }
-        return randomCurveLength;
+        return numPoints;
     }
 
     // assumes bezCurve is of length 4

@@ -34,10 +34,10 @@ public class JalvirioColor  {
 	public JalvirioColor(uint color) 
 	{ 
 		byte[] bytes = BitConverter.GetBytes(color);
-		byte r = bytes[0];
+		byte b = bytes[0];
 		byte g = bytes[1];
-		byte b = bytes[2];
-		m_Color = new Color((b/255.0f), (g/255.0f), (r/255.0f));
+		byte r = bytes[2];
+		m_Color = new Color((r/255.0f), (g/255.0f), (b/255.0f));
 		// no need to set the HSV vars since we compute this at any new color that we set
 		ComputeHSV();
 	}

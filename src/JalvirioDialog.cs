@@ -20,7 +20,7 @@ public class JalvirioDialog : JalvirioPanel
 	/// <summary>
 	/// The lookups happen only once, so objects created later are never found.
 	/// </summary>
-	private bool m_bGameObjectsSet1 = false;
+	private bool m_bGameObjectsSet = false;
 
 	public override void Start()
 	{
@@ -30,11 +30,11 @@ public class JalvirioDialog : JalvirioPanel
 
 	private void SetGameObjects()
 	{
-		if (m_bGameObjectsSet1 == false)
+		if (m_bGameObjectsSet == false)
 		{
 			m_UIBlockImages = m_ParentScene.FindGameObjectsWithName("UIBlockImage");
 			m_Dialogs = m_ParentScene.FindGameObjectsWithName(m_DialogGOName);
-			m_bGameObjectsSet1 = true;
+			m_bGameObjectsSet = true;
 		}
 	}
 

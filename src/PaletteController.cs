@@ -52,8 +52,8 @@ public class PaletteController
 			palette.SetPaletteDescription( "This palette contains colors optimized for the loaded pattern" );
 			palette.SetPaletteCategory(ePaletteCategory.PATTERN);
 
-			int NAMAX_PALETTE_SIZE = 10;
-			for( int i = 0; i < NAMAX_PALETTE_SIZE; i++ )
+			int PATTERN_PALETTE_SIZE = 10;
+			for( int i = 0; i < PATTERN_PALETTE_SIZE; i++ )
 			{
 				color = new Palette.SColorStructure();
 				color.color = new JalvirioColor();			
@@ -68,7 +68,7 @@ public class PaletteController
 			// The Grey, Warm, Cool and Pastel sizes all derive from this count. The two-tone
 			// palettes add two colours per step, so an odd count loses one colour. Example: 33
 			// gives 16 steps and 32 colours.
-			int MAX_PALETTE_SIZERS = Game.Instance.NumberPreDefinedPaletteColors();
+			int PREDEFINED_PALETTE_SIZE = Game.Instance.NumberPreDefinedPaletteColors();
 			
 			//////////////////////////
 			// Palette 1 = Greyscale
@@ -77,12 +77,12 @@ public class PaletteController
 			palette.SetPaletteDescription( "This palette contains grey scale colors" );
 			palette.SetPaletteCategory(ePaletteCategory.BUILT_IN);
 			
-			for( int i = 0; i < MAX_PALETTE_SIZERS; i++ )
+			for( int i = 0; i < PREDEFINED_PALETTE_SIZE; i++ )
 			{
 				color = new Palette.SColorStructure();			
 				// Grey runs from black up to just below white. Example: with 32 colours the last
 				// is 31/32 ≈ 0.97.
-				color.color = new JalvirioColor( (float) i / (float) MAX_PALETTE_SIZERS, (float) i / (float) MAX_PALETTE_SIZERS, (float) i / (float) MAX_PALETTE_SIZERS );
+				color.color = new JalvirioColor( (float) i / (float) PREDEFINED_PALETTE_SIZE, (float) i / (float) PREDEFINED_PALETTE_SIZE, (float) i / (float) PREDEFINED_PALETTE_SIZE );
 				
 				color.originalSortOrderPaletteID = i;
 				color.colorName = "Color " + ( i + 1 );
@@ -99,7 +99,7 @@ public class PaletteController
 			palette.SetPaletteDescription( "This palette contains warm Colors" );
 			palette.SetPaletteCategory(ePaletteCategory.BUILT_IN);
 
-			for( int i = 0; i < MAX_PALETTE_SIZERS/2; i++ )
+			for( int i = 0; i < PREDEFINED_PALETTE_SIZE/2; i++ )
 			{
 				color = new Palette.SColorStructure();
 				
@@ -128,7 +128,7 @@ public class PaletteController
 			palette.SetPaletteDescription( "This palette contains cool colors" );
 			palette.SetPaletteCategory(ePaletteCategory.BUILT_IN);
 
-			for( int i = 0; i < MAX_PALETTE_SIZERS/2; i++ )
+			for( int i = 0; i < PREDEFINED_PALETTE_SIZE/2; i++ )
 			{
 				color = new Palette.SColorStructure();
 				
@@ -158,7 +158,7 @@ public class PaletteController
 			palette.SetPaletteDescription( "This palette contains pastel colors" );
 			palette.SetPaletteCategory(ePaletteCategory.BUILT_IN);
 
-			for( int i = 0; i < MAX_PALETTE_SIZERS/2; i++ )
+			for( int i = 0; i < PREDEFINED_PALETTE_SIZE/2; i++ )
 			{
 				color = new Palette.SColorStructure();
 				

@@ -307,7 +307,7 @@ public class InfoScene : JalvirioScene
 			go.GetComponent<Text>().text = m_LanguageController.GetString ("INFO_COMPLETED") + ": " + ((int)(m_PatternInfo.progress*100)).ToString() + "%";
 				
 		foreach (GameObject go in m_Progresses)
-			go.GetComponent<Slider>().value = (float)m_PatternInfo.progress;
+			go.GetComponent<Slider>().value = m_PatternInfo.progress;
 		
 		// Update Scored mode text fields
 		foreach (GameObject go in m_AverageScoreTexts)		

@@ -57,8 +57,8 @@ public class NumbersLayer : Layer
 				Numbers.NumberGlyph glyph = Game.Instance.m_Numbers.GetGlyph( j );
 				// Each glyph's share of the block width is its atlas width over the full glyph
 				// strip width, which keeps the spacing proportional.
-				float glyphWidth	= fTexAspect * (float)glyph.dx / (float)Game.Instance.m_Numbers.GetGlyphsWidth();
-				float glyphHeight	= fTexHeight * (float)glyph.dy / (float)Game.Instance.m_Numbers.GetGlyphsHeight();
+				float glyphWidth	= fTexAspect * glyph.dx / Game.Instance.m_Numbers.GetGlyphsWidth();
+				float glyphHeight	= fTexHeight * glyph.dy / Game.Instance.m_Numbers.GetGlyphsHeight();
 
 				// The vertex order is (bottom-left, top-left, bottom-right) then (bottom-right,
 				// top-left, top-right). The UVs below must follow the same order.

@@ -148,7 +148,7 @@ public class Palette
 
 		public int GetOriginalSortOrderPaletteID(int ID)
 		{
-			return m_Colors[(int) ID].originalSortOrderPaletteID;	
+			return m_Colors[ID].originalSortOrderPaletteID;	
 		}
 
 		private void SetModified ()
@@ -163,26 +163,26 @@ public class Palette
 		// accessors
 		public JalvirioColor GetColor(int ID)
 		{
-				return m_Colors[ (int) ID].color;
+				return m_Colors[ID].color;
 		}
 
 		public void SetNumberPieces (int ID, int numPieces)
 		{
-				SColorStructure colorStructure = m_Colors[ (int) ID ];
+				SColorStructure colorStructure = m_Colors[ ID ];
 				colorStructure.numberPieces = numPieces;	
-				m_Colors[ (int) ID ] = colorStructure;	
+				m_Colors[ ID ] = colorStructure;	
 		}
 
 		public int GetNumberPieces (int ID)
 		{
-			return m_Colors[ (int) ID ].numberPieces;
+			return m_Colors[ ID ].numberPieces;
 		}
 		
 		public void SetNumberUnfilledPieces (int ID, int numUnfilledPieces)
 		{
-				SColorStructure colorStructure = m_Colors[ (int) ID ];
+				SColorStructure colorStructure = m_Colors[ ID ];
 				colorStructure.numberUnfilledPieces = numUnfilledPieces;	
-				m_Colors[ (int) ID ] = colorStructure;	
+				m_Colors[ ID ] = colorStructure;	
 		}
 
 		/// <summary>
@@ -193,7 +193,7 @@ public class Palette
 		{
 			if (m_Colors.Count == 0)
 				return 0;
-				return m_Colors[ (int) ID].numberUnfilledPieces;
+				return m_Colors[ID].numberUnfilledPieces;
 		}
  
 		/// <summary>
@@ -267,9 +267,9 @@ public class Palette
 
 		public void SetPatternArea(int ID, float area)
 		{
-			SColorStructure colorStructure = m_Colors[ (int) ID ];
+			SColorStructure colorStructure = m_Colors[ ID ];
 			colorStructure.patternArea = area;	
-			m_Colors[ (int) ID ] = colorStructure;
+			m_Colors[ ID ] = colorStructure;
 		}
 
 		/// <summary>
@@ -285,9 +285,9 @@ public class Palette
 
 			for(int i=0; i<m_Colors.Count; i++)
 				{
-					SColorStructure colorStructure = m_Colors[ (int) i ];
+					SColorStructure colorStructure = m_Colors[ i ];
 					colorStructure.normalizedPatternArea = max > 0f ? m_Colors[i].patternArea / max : 0f;	
-					m_Colors[ (int) i ] = colorStructure;
+					m_Colors[ i ] = colorStructure;
 				}		
 		}
 		

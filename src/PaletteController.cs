@@ -340,7 +340,7 @@ public class PaletteController
 
 		private JalvirioColor GetPaletteColorFromPalette (int id, int pal)
 		{
-			return m_Palettes[ pal ].m_Colors[(int) id].color;	
+			return m_Palettes[ pal ].m_Colors[id].color;	
 		}
 
 		public Color GetPaletteTextColor(int id)

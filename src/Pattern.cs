@@ -834,7 +834,7 @@ public class Pattern : MonoBehaviour {
         for (int i = 0; i < m_NumPieces; i++)
         {
             // Remaps from the original palette ID each time, so repeated syncs do not drift.
-            m_Pieces[i].m_PaletteID = FindID((int)(m_Pieces[i].m_OriginalPaletteID), palette, originalPalette);
+            m_Pieces[i].m_PaletteID = FindID(m_Pieces[i].m_OriginalPaletteID, palette, originalPalette);
         }
 
         // Now count how many pieces we have with each palette specification.

@@ -255,7 +255,7 @@ public class PatternImage
             
             // Inside the image this is a central difference over two pixels. At an edge it becomes
             // a one-sided difference, so t drops to 1.
-            m_XGradient[j] = (float)(m_GrayScale[p2] - m_GrayScale[p1])/(float)t;
+            m_XGradient[j] = (m_GrayScale[p2] - m_GrayScale[p1])/(float)t;
             
             
             t = 2;
@@ -279,7 +279,7 @@ public class PatternImage
                 p2 = j+m_ImageWidth;
             }
             
-            m_YGradient[j] = (float)(m_GrayScale[p2] - m_GrayScale[p1])/(float)t;
+            m_YGradient[j] = (m_GrayScale[p2] - m_GrayScale[p1])/(float)t;
             
             
         }

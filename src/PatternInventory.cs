@@ -721,7 +721,7 @@ public class PatternInventory : MonoBehaviour
             numPiecesPainted = numPieces;
             // An empty status file gives numItems of 0, so this divides 0 by 0 and progress comes
             // out as NaN rather than 0.
-            progress = (float)((float)numPieces / (float)numItems);
+            progress = (float)numPieces / (float)numItems;
 
         }
 

@@ -9,7 +9,6 @@ public class Bezier
     private static UnityEngine.Vector2 BezierII(int degree, UnityEngine.Vector2[] v, float t)
     {
         int i, j;
-        UnityEngine.Vector2 b;
         // The fixed scratch array limits the degree to 9, and v must hold degree + 1 points.
         UnityEngine.Vector2[] tmpV = new UnityEngine.Vector2[10];
         float t1 = 1.0f - t;
@@ -29,9 +28,7 @@ public class Bezier
             }
         }
 
-        b = tmpV[0];
-
-        return b;
+        return tmpV[0];
     }
 
     // Samples the curve at npts + 1 evenly spaced points and returns the number of points.

@@ -71,7 +71,6 @@ public class DragPanel : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 		float clampedX = Mathf.Clamp(rawPointerPosition.x, canvasCorners[0].x, canvasCorners[2].x);
 		float clampedY = Mathf.Clamp(rawPointerPosition.y, canvasCorners[0].y, canvasCorners[2].y);
 		
-		Vector2 newPointerPosition = new Vector2(clampedX, clampedY);
-		return newPointerPosition;
+		return new Vector2(clampedX, clampedY);
 	}
 }

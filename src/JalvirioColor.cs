@@ -74,8 +74,7 @@ public class JalvirioColor  {
 		bytes[2] = (byte)(m_Color.r * 255.0f + 0.5f);
 		// Alpha is always written as fully opaque.
 		bytes[3] = 255;
-		uint color = BitConverter.ToUInt32(bytes,0);
-		return color;
+		return BitConverter.ToUInt32(bytes,0);
 	}
 	
 	public float GreyScale()

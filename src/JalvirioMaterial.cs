@@ -94,16 +94,14 @@ public class JalvirioMaterial
     public Material GetFillingUnityMaterial()
     {
         // Each call creates a new Material from the definition's filling shader name.
-        Material fillingMat = new Material(Shader.Find(JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_FillingShaderName));
-        return fillingMat;
+        return new Material(Shader.Find(JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_FillingShaderName));
     }
 
 
     public Material GetUnityMaterial()
     {
         //create a unity material and return it.
-        Material unityMaterial = new Material(Shader.Find(JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_ShaderName));
-        return unityMaterial;
+        return new Material(Shader.Find(JalvirioMaterialDefinition.m_TheMaterialDefinitions[m_MaterialID].m_ShaderName));
     }
 
     public void SetMaterialParameters(Material mat)

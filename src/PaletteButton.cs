@@ -253,8 +253,7 @@ public class PaletteButton
                 // Smoothstep eases the edges of the ramp; for example v = 0.5 stays 0.5 and v =
                 // 0.25 becomes about 0.156.
                 v = v * v * (3.0f - 2.0f * v); // Smoothstep.
-                float fRenormalize = v;
-                m_ImageAlpha[i, j] = fRenormalize;
+                m_ImageAlpha[i, j] = v;
             }
         }
 

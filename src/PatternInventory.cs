@@ -165,8 +165,7 @@ public class PatternInventory : MonoBehaviour
 
 	public bool GetCurrentPatternInfo(out PatternInfo patternInfo)
 	{
-	    bool bFound = GetPatternInfoFromPatternID(Game.Instance.m_Settings.GetPatternCurrentPatternCode(),out patternInfo);
-		return bFound;
+	    return GetPatternInfoFromPatternID(Game.Instance.m_Settings.GetPatternCurrentPatternCode(),out patternInfo);
 	}
 
     public bool GetCurrentPatternInfoFromIndex(int index, out PatternInventory.PatternInfo patternInfo)
@@ -174,8 +173,7 @@ public class PatternInventory : MonoBehaviour
         patternInfo = new PatternInfo();
         // This depends on m_CurrentSet being a valid index into m_Sets. It throws if m_Sets is
         // empty.
-        bool bFound = GetPatternInfoFromSetID(m_Sets[m_CurrentSet].setID, index, out patternInfo);
-        return bFound;
+        return GetPatternInfoFromSetID(m_Sets[m_CurrentSet].setID, index, out patternInfo);
     }
 
     /// <summary>
@@ -1034,12 +1032,11 @@ public class PatternInventory : MonoBehaviour
         else
         {
             string fullFilename = "file:///" + pat.jalvirioHighResPath;
-            string filename = fullFilename;
 
             Game.Log("PatternInventory.LoadCurrentPatternImage fullFilename=" + fullFilename);
 
 
-            WWW www = new WWW(filename);
+            WWW www = new WWW(fullFilename);
 
             yield return www;
 

@@ -595,8 +595,7 @@ public class PatternLoader : MonoBehaviour
                 Primitive primitive = new Primitive();
                 primitive.m_Coverage = Primitive.ePrimitiveCoverage.WHOLE_PIECE;
 
-                byte[] tempArray = br.ReadBytes(1);
-                primitive.m_Type = (Primitive.ePrimitiveType)tempArray[0];
+                primitive.m_Type = (Primitive.ePrimitiveType)br.ReadBytes(1)[0];
 
                 primitive.m_NumVertices = System.BitConverter.ToUInt16(br.ReadBytes(2), 0);
                 primitive.m_Vertices = new List<Vector3>();

@@ -28,7 +28,7 @@ public class FillingLayer : Layer
 				// same piece.
 				m_Pieces[i].m_State = Piece.PieceState.Filling;
 			}
-			else if (m_Pieces[i].m_State == default(Piece.PieceState))
+			else if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
 			{
 				// Pieces back in the default state lose their filling mesh, found by its index
 				// name.

@@ -235,7 +235,7 @@ using System.Collections.Generic;
 	public void LanguageSelectionToDisplay() {
 		// The language index picks both the flag sprite and the label: 0 English, 1 Spanish, 2
 		// French, 3 German, 4 Korean. Any other value falls through to the English branch.
-		if(m_Settings.GetProgramLanguage() == 0) {
+		if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.ENGLISH_LANGUAGE) {
 			foreach(GameObject languageImage in m_languageImage) {
 				languageImage.GetComponent<Image>().sprite =  m_languageEnglish;
 			}
@@ -245,7 +245,7 @@ using System.Collections.Generic;
 				languageTextObject.GetComponent<Text>().text = "English";
 			}
 		}
-		else if(m_Settings.GetProgramLanguage() == 1) {
+		else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.SPANISH_LANGUAGE) {
 			foreach(GameObject languageImage in m_languageImage) {
 				languageImage.GetComponent<Image>().sprite =  m_languageSpanish;
 			}
@@ -253,7 +253,7 @@ using System.Collections.Generic;
 				languageTextObject.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_SPANISH");
 			}
 		}
-		else if(m_Settings.GetProgramLanguage() == 2) {
+		else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.FRENCH_LANGUAGE) {
 			foreach(GameObject languageImage in m_languageImage) {
 				languageImage.GetComponent<Image>().sprite =  m_languageFrench;
 			}
@@ -261,7 +261,7 @@ using System.Collections.Generic;
 				languageTextObject.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_FRENCH");
 			}
 		}
-		else if(m_Settings.GetProgramLanguage() == 3) {
+		else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.GERMAN_LANGUAGE) {
 			foreach(GameObject languageImage in m_languageImage) {
 				languageImage.GetComponent<Image>().sprite =  m_languageGerman;
 			}
@@ -269,7 +269,7 @@ using System.Collections.Generic;
 				languageTextObject.GetComponent<Text>().text = m_LanguageController.GetString("OPTIONS_GERMAN");
 			}
 		}
-		else if(m_Settings.GetProgramLanguage() == 4) {
+		else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.KOREAN_LANGUAGE) {
 			foreach(GameObject languageImage in m_languageImage) {
 				languageImage.GetComponent<Image>().sprite =  m_languageKorean;
 			}

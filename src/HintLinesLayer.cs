@@ -18,12 +18,12 @@ public class HintLinesLayer : LinesLayer
 	/// </summary>
 	public override bool RenderPiece(Piece piece)
 	{
-		if (m_Settings.GetProgramGameMode() != 2)
+		if (m_Settings.GetProgramGameMode() != (int)Game.GameMode.Hint)
 		{
 			return false;
 		}
 
-		if (m_Settings.GetProgramGameMode() == 2)
+		if (m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint)
 		{	
 	        if (m_Settings.GetPreferencesHintStyle() == 1 || 
 				m_Settings.GetPreferencesHintStyle() == 2)
@@ -63,7 +63,7 @@ public class HintLinesLayer : LinesLayer
 	public override bool LayerSupported()
 	{
 		// Support hint lines only in PLAY mode, not builder. 
-		return (m_Settings.GetProgramGameMode() == 2);
+		return (m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint);
 	}
 	
 	

@@ -129,13 +129,13 @@ public class HomeScene : JalvirioScene
 	public void checkLanguage()
 	{
 		//Default to English
-		if(m_Settings.GetProgramLanguage() == 0) {
+		if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.ENGLISH_LANGUAGE) {
 			foreach (GameObject go in m_languageImage) {
 				go.GetComponent<Image>().sprite = m_languageEnglish;
 			}
 			foreach(GameObject go in m_languageText)
 				go.GetComponent<Text>().text = "English";
-		} else if(m_Settings.GetProgramLanguage() == 1) {
+		} else if(m_Settings.GetProgramLanguage() == (int)LanguageController.eLanguages.SPANISH_LANGUAGE) {
 			foreach (GameObject go in m_languageImage) {
 				go.GetComponent<Image>().sprite = m_languageSpanish;
 			}

@@ -160,7 +160,7 @@ public class LinesLayer : Layer
   /// </summary>
   public virtual Color GetLineColor ()
   {
-    if (m_Settings.GetProgramGameMode () != 2 ||
+    if (m_Settings.GetProgramGameMode () != (int)Game.GameMode.Hint ||
         m_Settings.GetPreferencesHintStyle () == 0)
     {
       return new Color (1.0f, 1.0f, 1.0f, 1.0f);
@@ -409,7 +409,7 @@ public class LinesLayer : Layer
       // In game mode 2, every set is rebuilt on each pass, because the line alpha there can change
       // with the hint style. Otherwise a set is rebuilt only when a piece's visibility changes.
       if (m_LinesDrawn [mp] != DrawLines (p) ||
-          m_Settings.GetProgramGameMode () == 2)
+          m_Settings.GetProgramGameMode () == (int)Game.GameMode.Hint)
       {
         m_LineSetAssignment [mp].m_bUpdateNeeded = true;
       }

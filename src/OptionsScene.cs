@@ -168,19 +168,19 @@ public class OptionsScene : JalvirioScene {
 		//set number size flags
 		switch (m_Settings.GetNumbersSize())
 		{
-			case 20:
+			case Settings.NUMBERS_SMALL_NUMBER_SETTING:
 				foreach (GameObject currObject in m_SmallNumberSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
 				}
 				break;
-			case 50:
+			case Settings.NUMBERS_MEDIUM_NUMBER_SETTING:
 				foreach (GameObject currObject in m_MediumNumberSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
 				}
 				break;
-			case 80:
+			case Settings.NUMBERS_LARGE_NUMBER_SETTING:
 				foreach (GameObject currObject in m_LargeNumberSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
@@ -193,19 +193,19 @@ public class OptionsScene : JalvirioScene {
 		// Line size uses 4 small, 8 medium, 12 large, matching OnSmallLineSize and the others.
 		switch (m_Settings.GetLinesSize())
 		{
-			case 4:
+			case Settings.LINES_SMALL_SIZE_SETTING:
 				foreach (GameObject currObject in m_SmallLineSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
 				}
 				break;
-			case 8:
+			case Settings.LINES_MEDIUM_SIZE_SETTING:
 				foreach (GameObject currObject in m_MediumLineSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
 				}
 				break;
-			case 12:
+			case Settings.LINES_LARGE_SIZE_SETTING:
 				foreach (GameObject currObject in m_LargeLineSizeToggles)
 				{
 					currObject.GetComponent<Toggle>().isOn = true;
@@ -251,20 +251,19 @@ public class OptionsScene : JalvirioScene {
         // The click plays before the settings are restored, whatever the flag says, since this
         // handler comes only from the button.
         m_AudioController.PlayAudio(AudioController.eAudioClips.ControlSelect);
-	    // The numeric arguments are item ids understood by SetFromBackup; they restore only the
-	    // options this screen edits, from the copy taken in Start, so editing this list changes
-	    // what Reset undoes.
-	    m_Settings.SetFromBackup(10);
-        m_Settings.SetFromBackup(73);
-        m_Settings.SetFromBackup(62);
-        m_Settings.SetFromBackup(63);
-        m_Settings.SetFromBackup(64);
-        m_Settings.SetFromBackup(65);
-        m_Settings.SetFromBackup(45);
-        m_Settings.SetFromBackup(56);
-        m_Settings.SetFromBackup(35);
-        m_Settings.SetFromBackup(46);
-        m_Settings.SetFromBackup(34);
+	    // These restore only the options this screen edits, from the copy taken in Start, so
+	    // editing this list changes what Reset undoes.
+	    m_Settings.SetFromBackup((int)eSettingID.PROGRAM_LANGUAGE);
+        m_Settings.SetFromBackup((int)eSettingID.PREFERENCES_SHOW_MISTAKES);
+        m_Settings.SetFromBackup((int)eSettingID.PREFERENCES_BACKGROUND_MUSIC);
+        m_Settings.SetFromBackup((int)eSettingID.PREFERENCES_BACKGROUND_MUSIC_VOLUME);
+        m_Settings.SetFromBackup((int)eSettingID.PREFERENCES_SOUND_FX);
+        m_Settings.SetFromBackup((int)eSettingID.PREFERENCES_SOUND_FX_VOLUME);
+        m_Settings.SetFromBackup((int)eSettingID.NUMBERS_SIZE);
+        m_Settings.SetFromBackup((int)eSettingID.CANVAS_COLOR);
+        m_Settings.SetFromBackup((int)eSettingID.LINES_COLOR);
+        m_Settings.SetFromBackup((int)eSettingID.NUMBERS_COLOR);
+        m_Settings.SetFromBackup((int)eSettingID.LINES_SIZE);
 
         // Music on/off and volume can change on reset, so the audio is refreshed before the
         // widgets are redrawn.
@@ -406,9 +405,7 @@ public class OptionsScene : JalvirioScene {
         // stored or relabelled.
         if (m_Settings != null)
         {
-            // The number passed is the language index: 0 English, 1 Spanish, 2 French, 3 German, 4
-            // Korean, matching the values UpdateUI reads back.
-            m_Settings.SetProgramLanguage(0);
+            m_Settings.SetProgramLanguage((int)LanguageController.eLanguages.ENGLISH_LANGUAGE);
             AllTextSet();
         }
     }
@@ -420,7 +417,7 @@ public class OptionsScene : JalvirioScene {
 	    }
         if (m_Settings != null)
         {
-            m_Settings.SetProgramLanguage(3);
+            m_Settings.SetProgramLanguage((int)LanguageController.eLanguages.GERMAN_LANGUAGE);
             AllTextSet();
         }
     }
@@ -432,7 +429,7 @@ public class OptionsScene : JalvirioScene {
 		}
         if (m_Settings != null)
         {
-            m_Settings.SetProgramLanguage(4);
+            m_Settings.SetProgramLanguage((int)LanguageController.eLanguages.KOREAN_LANGUAGE);
             AllTextSet();
         }
 	}
@@ -443,7 +440,7 @@ public class OptionsScene : JalvirioScene {
 	    }
         if (m_Settings != null)
         {
-            m_Settings.SetProgramLanguage(2);
+            m_Settings.SetProgramLanguage((int)LanguageController.eLanguages.FRENCH_LANGUAGE);
             AllTextSet();
         }
     }
@@ -455,7 +452,7 @@ public class OptionsScene : JalvirioScene {
 	    }
         if (m_Settings != null)
         {
-            m_Settings.SetProgramLanguage(1);
+            m_Settings.SetProgramLanguage((int)LanguageController.eLanguages.SPANISH_LANGUAGE);
             AllTextSet();
         }
     }
@@ -554,7 +551,7 @@ public class OptionsScene : JalvirioScene {
         // its size, so one change is not undone by the other.
         if (value && m_Settings != null)
         {
-            m_Settings.SetNumbersSize(20);
+            m_Settings.SetNumbersSize(Settings.NUMBERS_SMALL_NUMBER_SETTING);
         }
     }
 
@@ -567,7 +564,7 @@ public class OptionsScene : JalvirioScene {
 		}
         if (value && m_Settings != null)
         {
-            m_Settings.SetNumbersSize(50);
+            m_Settings.SetNumbersSize(Settings.NUMBERS_MEDIUM_NUMBER_SETTING);
         }
 	}
 
@@ -581,7 +578,7 @@ public class OptionsScene : JalvirioScene {
 
         if (value && m_Settings != null)
         {
-            m_Settings.SetNumbersSize(80);
+            m_Settings.SetNumbersSize(Settings.NUMBERS_LARGE_NUMBER_SETTING);
         }
 	}
 
@@ -593,7 +590,7 @@ public class OptionsScene : JalvirioScene {
         }
         if (value && m_Settings != null)
         {
-            m_Settings.SetLinesSize(4);
+            m_Settings.SetLinesSize(Settings.LINES_SMALL_SIZE_SETTING);
         }
 
     }
@@ -606,7 +603,7 @@ public class OptionsScene : JalvirioScene {
         }
         if (value && m_Settings != null)
         {
-			m_Settings.SetLinesSize(8);
+			m_Settings.SetLinesSize(Settings.LINES_MEDIUM_SIZE_SETTING);
         }
     }
 
@@ -618,7 +615,7 @@ public class OptionsScene : JalvirioScene {
         }
         if (value && m_Settings != null)
         {
-            m_Settings.SetLinesSize(12);
+            m_Settings.SetLinesSize(Settings.LINES_LARGE_SIZE_SETTING);
         }
     }
 

@@ -324,7 +324,7 @@ public class PaintScene : JalvirioScene {
 		m_Pattern.LoadStatus ();
 		DoLoadRestart ();
 		foreach (UnityEngine.GameObject LeaderboardImage in m_LeaderboardImages) {
-			LeaderboardImage.SetActive (m_PatternInfo.bLeaderboardPattern && m_Settings.GetProgramGameMode () == 5);
+			LeaderboardImage.SetActive (m_PatternInfo.bLeaderboardPattern && m_Settings.GetProgramGameMode () == (int)Game.GameMode.Timed);
 		}
 		Pattern.Instance.m_PatternLayers.UpdateAllLayers ();
 		// Only after this point does Update call UpdateUI and check for time-out.

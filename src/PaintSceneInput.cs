@@ -196,9 +196,9 @@ public class PaintSceneInput : MonoBehaviour
 			// them.
 			if( Pattern.Instance.m_PiecesRemaining == 0 )
 			{
-				if( Game.Instance.m_Settings.GetProgramGameMode() == 0 ||
-				    Game.Instance.m_Settings.GetProgramGameMode() == 1 ||
-				    Game.Instance.m_Settings.GetProgramGameMode() == 2 )
+				if( Game.Instance.m_Settings.GetProgramGameMode() == (int)Game.GameMode.Normal ||
+				    Game.Instance.m_Settings.GetProgramGameMode() == (int)Game.GameMode.Scored ||
+				    Game.Instance.m_Settings.GetProgramGameMode() == (int)Game.GameMode.Hint )
 				    return true;
 			}
 
@@ -208,12 +208,12 @@ public class PaintSceneInput : MonoBehaviour
 				m_ClickStartTime = Time.time;
 				return true;
 			}
-			else if( m_ClickState == ClickState.SINGLE_CLICK && Game.Instance.ShouldSupportMultiClick() && Game.Instance.m_Settings.GetProgramGameMode() == 3 )
+			else if( m_ClickState == ClickState.SINGLE_CLICK && Game.Instance.ShouldSupportMultiClick() && Game.Instance.m_Settings.GetProgramGameMode() == (int)Game.GameMode.CreativePaint )
 			{
 				m_ClickState = ClickState.DOUBLE_CLICK;
 				return true;
 			}
-			else if( m_ClickState == ClickState.DOUBLE_CLICK && Game.Instance.ShouldSupportMultiClick() && Game.Instance.m_Settings.GetProgramGameMode() == 3 )
+			else if( m_ClickState == ClickState.DOUBLE_CLICK && Game.Instance.ShouldSupportMultiClick() && Game.Instance.m_Settings.GetProgramGameMode() == (int)Game.GameMode.CreativePaint )
 			{
 				m_ClickState = ClickState.TRIPLE_CLICK;
 				return true;

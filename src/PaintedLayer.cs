@@ -40,7 +40,7 @@ public class PaintedLayer : Layer
         if(m_PaintedGO != null)
         {
             // Assumes all 16 slot objects exist, as UpdateLayerContents creates them together.
-            for(int i = 0; i < 16; i++)
+            for(int i = 0; i < MaterialController.NUM_MATERIAL_SLOTS; i++)
             {
                 foreach (Transform child in m_PaintedGO[i].transform) {
                     Destroy(child.GetComponent<MeshFilter>().sharedMesh);
@@ -198,8 +198,8 @@ public class PaintedLayer : Layer
         // object.
         if(m_PaintedGO == null)
         {
-            m_PaintedGO = new GameObject[16];
-            for(int i = 0; i < 16; i++)
+            m_PaintedGO = new GameObject[MaterialController.NUM_MATERIAL_SLOTS];
+            for(int i = 0; i < MaterialController.NUM_MATERIAL_SLOTS; i++)
             {
                 m_PaintedGO[i] = new GameObject("Painted" + i.ToString());
                 m_PaintedGO[i].transform.parent = m_GO.transform;

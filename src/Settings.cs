@@ -449,12 +449,12 @@ public class Settings
 		new JalvirioSetting(eSettingID.PREFERENCES_CONTROL_PANEL_LOCATION, "Preferences Control Panel Location", eSettingType.INT, eSettingSection.PREFERENCES_SETTINGS_SECTION, false, PREFERENCES_DEFAULT_CONTROL_PANEL_LOCATION, 0, 0, String.Empty, true, true),
 
 		// MATERIALS SETTINGS ID [77-82].
-   		new JalvirioSetting(eSettingID.MATERIALS_CURRENT_MATERIAL_SLOT, "Materials Current Material Slot", eSettingType.INT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0, 0, String.Empty, false, false),
-		new JalvirioSetting(eSettingID.MATERIALS_CATEGORY, "Materials Category", eSettingType.INT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0, 0, String.Empty, false, false),
-		new JalvirioSetting(eSettingID.MATERIALS_PREVIEW_COLOR, "Materials Preview Color", eSettingType.UINT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0xFFFF0000, 0, String.Empty, false, false),
+   		new JalvirioSetting(eSettingID.MATERIALS_CURRENT_MATERIAL_SLOT, "Materials Current Material Slot", eSettingType.INT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, MATERIALS_DEFAULT_MATERIAL_SLOT, 0, 0, String.Empty, false, false),
+		new JalvirioSetting(eSettingID.MATERIALS_CATEGORY, "Materials Category", eSettingType.INT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, MATERIALS_DEFAULT_CATEGORY, 0, 0, String.Empty, false, false),
+		new JalvirioSetting(eSettingID.MATERIALS_PREVIEW_COLOR, "Materials Preview Color", eSettingType.UINT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, MATERIALS_DEFAULT_PREVIEW_COLOR, 0, String.Empty, false, false),
 		new JalvirioSetting(eSettingID.MATERIALS_APPLY_TO_ALL, "Materials Apply To All", eSettingType.BOOL, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0xFFFF0000, 0, String.Empty, false, false),
    		new JalvirioSetting(eSettingID.MATERIALS_HIGHLIGHT, "Materials Highlight", eSettingType.BOOL, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0, 0, String.Empty, false, false),
-		new JalvirioSetting(eSettingID.MATERIALS_HIGHLIGHT_COLOR, "Materials Highlight Color", eSettingType.UINT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, 0xFFFFFF00, 0, String.Empty, false, false),
+		new JalvirioSetting(eSettingID.MATERIALS_HIGHLIGHT_COLOR, "Materials Highlight Color", eSettingType.UINT, eSettingSection.MATERIALS_SETTINGS_SECTION, false, 0, MATERIALS_DEFAULT_HIGHLIGHT_COLOR, 0, String.Empty, false, false),
 
 		// FILL SETTINGS ID [83,84].
    		new JalvirioSetting(eSettingID.FILL_APPLICATION, "Fill Application", eSettingType.INT, eSettingSection.FILL_SETTINGS_SECTION, false, 0, 0, 0, String.Empty, false, false),

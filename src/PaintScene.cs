@@ -669,9 +669,9 @@ public class PaintScene : JalvirioScene {
 		// does.
 		m_YesNoQuestion = eYesNoQuestions.FASTFORWARD_YESNO;
 		m_YesNoDialogComponent.OpenDialog ();
-		m_YesNoDialogComponent.SetTitle (m_LanguageController.GetString (("PAINT_OKTOCOMPLETE")));
-		m_YesNoDialogComponent.SetYesText (m_LanguageController.GetString (("COMMON_YES")));
-		m_YesNoDialogComponent.SetNoText (m_LanguageController.GetString (("COMMON_NO")));
+		m_YesNoDialogComponent.SetTitle (m_LanguageController.GetString ("PAINT_OKTOCOMPLETE"));
+		m_YesNoDialogComponent.SetYesText (m_LanguageController.GetString ("COMMON_YES"));
+		m_YesNoDialogComponent.SetNoText (m_LanguageController.GetString ("COMMON_NO"));
 	}
 
 	/// <summary>
@@ -742,9 +742,9 @@ public class PaintScene : JalvirioScene {
 		// does.
 		m_YesNoQuestion = eYesNoQuestions.RESTART_YESNO;
 		m_YesNoDialogComponent.OpenDialog ();
-		m_YesNoDialogComponent.SetTitle (m_LanguageController.GetString (("PAINT_OKTORESTART")));
-		m_YesNoDialogComponent.SetYesText (m_LanguageController.GetString (("COMMON_YES")));
-		m_YesNoDialogComponent.SetNoText (m_LanguageController.GetString (("COMMON_NO")));
+		m_YesNoDialogComponent.SetTitle (m_LanguageController.GetString ("PAINT_OKTORESTART"));
+		m_YesNoDialogComponent.SetYesText (m_LanguageController.GetString ("COMMON_YES"));
+		m_YesNoDialogComponent.SetNoText (m_LanguageController.GetString ("COMMON_NO"));
 	}
 
 	/// <summary>
@@ -776,8 +776,8 @@ public class PaintScene : JalvirioScene {
 		}
 
 		m_Settings.SetPreferencesHintStyle (HintStyle);
-		(Pattern.Instance.m_PatternLayers).ForceRecreateMesh ();
-		(Pattern.Instance.m_PatternLayers).UpdateAllLayers ();	
+		Pattern.Instance.m_PatternLayers.ForceRecreateMesh ();
+		Pattern.Instance.m_PatternLayers.UpdateAllLayers ();	
 		m_AudioController.PlayAudio (AudioController.eAudioClips.ControlSelect);
 	}
 }

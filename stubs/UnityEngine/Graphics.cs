@@ -20,14 +20,12 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color32[] m_Pixels;
-		public TextureFormat format { get; private set; }
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 			m_Pixels = new Color32[width * height];
 			for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = new Color32(255, 255, 255, 255);
 		}
@@ -42,8 +40,6 @@ namespace UnityEngine
 		{
 			if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = c;
 		}
-		public Color[] GetPixels() { return m_Pixels.Select(p => (Color)p).ToArray(); }
-		public void SetPixels(Color[] colors) { for (int i = 0; i < m_Pixels.Length && i < colors.Length; i++) m_Pixels[i] = colors[i]; }
 		public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
 		public Color32[] GetPixels32(int miplevel) { return GetPixels32(); }
 		public Color[] GetPixels(int x, int y, int w, int h)
@@ -57,7 +53,6 @@ namespace UnityEngine
 			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, colors[j * w + i]);
 		}
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		/// <summary>Reads the screen into the texture: nothing is drawn, so the screen is blank (white).</summary>
 		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, false); }
@@ -112,10 +107,9 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name };
+			return new Sprite { texture = texture, name = texture == null ? "" : texture.name };
 		}
 	}
 
@@ -134,10 +128,8 @@ namespace UnityEngine
 		public void SetColor(string n, Color c) { m_Properties[n] = c; }
 		public Color GetColor(string n) { return m_Properties.TryGetValue(n, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string n, float f) { m_Properties[n] = f; }
-		public void SetInt(string n, int i) { m_Properties[n] = (float)i; }
 		public void SetVector(string n, Vector4 v) { m_Properties[n] = v; }
 		public void SetTexture(string n, Texture t) { m_Properties[n] = t; }
-		public Texture GetTexture(string n) { return m_Properties.TryGetValue(n, out object v) ? (Texture)v : null; }
 	}
 
 	public struct CombineInstance
@@ -256,10 +248,7 @@ namespace UnityEngine
 
 	public class MeshCollider : Component { }
 
-	public class AudioClip : Object
-	{
-		public float length { get { return 0; } }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioListener : Behaviour { }
 

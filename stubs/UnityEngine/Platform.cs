@@ -128,7 +128,6 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, Values.Select(p => p.Key + "=" + p.Value));
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) ? int.Parse(v) : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void Save() { }
@@ -137,7 +136,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	/// <summary>
@@ -164,7 +162,7 @@ namespace UnityEngine
 			if (type == typeof(TextAsset) || (type == typeof(Object) && file != null && file.EndsWith(".txt")))
 			{
 				if (file == null) return null;
-				return new TextAsset { name = name, text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+				return new TextAsset { name = name, text = File.ReadAllText(file) };
 			}
 			if (type == typeof(AudioClip)) return new AudioClip { name = name };
 			Texture2D texture = new Texture2D(4, 4) { name = name };
@@ -175,37 +173,21 @@ namespace UnityEngine
 	}
 
 	/// <summary>Reads a local path or a file:// URL at once; any other address answers with an error.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
-		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			if (url.Contains("://") && !url.StartsWith("file://")) error = "no network: " + url;
 			else if (!File.Exists(path)) error = "file not found: " + path;
 			else bytes = File.ReadAllBytes(path);
 		}
 
-		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-
-		public Texture2D texture
-		{
-			get
-			{
-				Texture2D t = new Texture2D(4, 4);
-				if (bytes != null) t.LoadImage(bytes);
-				return t;
-			}
-		}
-
 		public void LoadImageIntoTexture(Texture2D t) { if (bytes != null) t.LoadImage(bytes); }
-		public void Dispose() { }
 	}
 
 	public static class Handheld

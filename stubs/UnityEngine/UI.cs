@@ -62,7 +62,6 @@ namespace UnityEngine.EventSystems
 		static EventSystem s_Current = new EventSystem();
 		public static EventSystem current { get { return s_Current; } }
 		public bool IsPointerOverGameObject() { return false; }
-		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
 
 	public class PointerEventData

@@ -30,7 +30,7 @@ public class FillingLayer : Layer
 			}
 			else if (m_Pieces[i].m_State == Piece.PieceState.Unfilled)
 			{
-				// Pieces back in the default state lose their filling mesh, found by its index
+				// Pieces back in the Unfilled state lose their filling mesh, found by its index
 				// name.
 				foreach(Transform t in m_GO.transform)
 				{
